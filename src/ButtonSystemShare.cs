@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+using VoxelBusters.NativePlugins;
+using VoxelBusters.Utility;
+
+public class ButtonSystemShare : MonoBehaviour
+{
+    /// <summary>
+    /// Empty handler, so clicking does nothing.
+    /// </summary>
+    public void OnClick()
+    {
+    }
+
+    private void ShareURLUsingShareSheet(string url, string text)
+    {
+    }
+
+    private void FinishedSharing(eShareResult result)
+    {
+    }
+}

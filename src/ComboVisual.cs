@@ -1,0 +1,101 @@
+using UnityEngine;
+using System;
+using UnityEngine.UI;
+using TMPro;
+
+/// <summary>
+/// Combo timer bar: each near miss refills it, and when it drains to zero the combo breaks.
+/// </summary>
+public class ComboVisual : MonoBehaviour
+{
+	public static ComboVisual instance;
+	public Slider slider;
+	public float speed = 5f;
+	float _speed = 5f;
+	
+	public TextMeshProUGUI label;
+
+	public CanvasGroup canvas;
+	
+	float val;
+	
+	bool combo = false;
+	
+	void Start()
+	{
+		instance = this;
+		_speed = speed;
+
+		var race = DataModel.RaceManager.CurrentRace;
+		if(race != null)
+        {
+			race.RaceStatusChanged += OnRaceComplete;
+		}
+		ComboManager.getInstance().OnNMComboAppear += OnCombo;
+		ComboManager.getInstance().OnNMComboBreak += OnBreak;
+		BreakCombo(0);
+	}
+    public void SetCombo(int power)
+    {
+        combo = true;
+        val = 1f;
+        // Integer division: power below 10 adds nothing, so 5 stays 5 for combos 1 to 9 and
+        // doubles from 10.
+        _speed = speed*(1+ power/10);
+		canvas.alpha = 1f;
+
+
+        label.text = Localization.Get("ComboKey").ToUpper() + " x" + power + "!";
+    }
+
+	public void BreakCombo(int power)
+	{
+		val = 0;
+		combo = false;
+		canvas.alpha = 0f;
+	}
+
+	void Update()
+	{
+		// The bar drains at _speed per second from 1, so at speed 5 a combo lasts about 0.2 s
+		// unless refreshed.
+		if(val > 0)
+		{
+			val -= _speed * Time.deltaTime;
+			slider.value = val;
+		}
+		else if(combo)
+		{
+			ComboManager.getInstance().breakNearMissCombo();
+			BreakCombo(0);
+		}
+	}
+
+	public void OnCombo( int val )
+	{
+		SetCombo(val);
+	}
+    public void OnBreak(int val)
+	{
+		BreakCombo(val);
+	}
+
+	void OnRaceComplete( Race race )
+	{
+		if(race.Status == RaceState.Finished || race.Status == RaceState.Aborted)
+        {
+			ComboManager.getInstance().OnNMComboAppear -= OnCombo;
+			ComboManager.getInstance().OnNMComboBreak -= OnBreak;
+		}
+	}
+
+	/// <summary>
+	/// Unsubscribing here matters since ComboManager is static and would keep calling a destroyed
+	/// component.
+	/// </summary>
+	void OnDestroy()
+	{
+		ComboManager.getInstance().OnNMComboAppear -= OnCombo;
+		ComboManager.getInstance().OnNMComboBreak -= OnBreak;
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class PauseButton : MonoBehaviour {
+
+	public void Do () 
+	{
+		Race race = DataModel.RaceManager.CurrentRace;
+		// Pausing is accepted only for a running or paused race, so Escape and focus loss are
+		// ignored in other states.
+		if (race.Status != RaceState.Running && race.Status != RaceState.Paused)
+		{
+			return;
+		}
+
+		// PauseManager already toggled, so PauseGame is told not to set it again.
+		bool isPaused = PauseManager.togglePause();
+		Unpause.PauseGame(isPaused, false);
+	}
+
+	/// <summary>
+	/// Losing focus calls Do, which toggles, so a race that is already paused becomes unpaused.
+	/// </summary>
+	private void OnApplicationFocus(bool val)
+	{
+		if (!val)
+		{
+			this.Do();
+		}
+	}
+
+	private void Update()
+	{
+		if (!Input.GetKeyUp(KeyCode.Escape))
+		{
+			return;
+		}
+
+		this.Do();
+	}
+}

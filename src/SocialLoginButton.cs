@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class SocialLoginButton : MonoBehaviour {
+
+    public bool openAchievements;
+    public bool hideIfLogined;
+
+    void Start()
+    {
+        if (!hideIfLogined)
+        {
+            return;
+        }
+        var logined = SocialPlayer.IsLogined;
+        if (logined)
+        {
+            gameObject.SetActive( false );
+        }
+    }
+
+    void OnClick()
+    {
+        if (openAchievements)
+        {
+            SocialPlayer.OpenAchievements();
+        }
+        else
+        {   
+            SocialPlayer.Login(null);
+        }
+    }
+}
