@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ObreDor.UI;
+using WellalorBOSS.UI;
 using DG.Tweening;
 
 [AddComponentMenu("Image Effects/Blur/Blur")]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.Utility;
 
 public class ButtonSystemShare : MonoBehaviour
 {

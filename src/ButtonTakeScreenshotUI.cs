@@ -1,8 +1,8 @@
 using DG.Tweening;
-using ObreDor;
+using WellalorBOSS;
 using SharedAssets.Scripts.SocialShare;
 using UnityEngine;
-using ObreDor.UI;
+using WellalorBOSS.UI;
 
 public class ButtonTakeScreenshotUI: MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
-using DoozyUI;
 
 /// <summary>
 /// Police car driven through its own PlayerControl; health, FX, despawn and the collider trigger

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ObreDor.UI;
+using WellalorBOSS.UI;
 using DG.Tweening;
 using UnityEngine.UI;
 

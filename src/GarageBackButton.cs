@@ -1,8 +1,8 @@
 using DG.Tweening;
-using ObreDor;
+using WellalorBOSS;
 using SharedAssets.Scripts.SocialShare;
 using UnityEngine;
-using ObreDor.UI;
+using WellalorBOSS.UI;
 using System;
 
 public class GarageBackButton : InstanceBehaviour 

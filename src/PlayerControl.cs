@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Holoville.HOTween;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using TMPro;
 

@@ -140,7 +140,7 @@ public class PlayerInfo : SaveableClass {
             // premium becomes 0.
             if (premium >=10000)
             {
-                isCheater = false;
+                isCheater = true;
                 GameAnalyticsEvents.ReportCheater();
                 premium = UnityEngine.Random.Range(0, 1);
             } else
@@ -262,7 +262,7 @@ public class PlayerInfo : SaveableClass {
     public string PushToken {
         get { return pushToken; }
         set {
-            var version = BundleUtilities.BundleVersion;
+            var version = CurrentBundle.version;
             // Sends only when the token or bundle version differs, so a new build resends an
             // unchanged token.
             if (string.Equals(pushToken, value) && string.Equals(this.version, version))

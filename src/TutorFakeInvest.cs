@@ -2,7 +2,6 @@ using UnityEngine;
 using TMPro;
 using DG.Tweening;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class TutorFakeInvest : MonoBehaviour

@@ -56,7 +56,7 @@ public class UI_BuyableItem : MonoBehaviour
     public virtual void OnClick()
     {
         lastSelectedItem = this;
-        if (itemView.BuyableItem.itemType == CarMod.ItemType.CAR)
+        if (itemView.BuyableItem.itemType == BuyableItemType.Car)
         {
             itemView.Preview(GarageCarController.Instance.CarResources, false);
         }

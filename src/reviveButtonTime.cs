@@ -1,5 +1,5 @@
 using DG.Tweening;
-using ObreDor;
+using WellalorBOSS;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public static class AssetsLoader
+{
+	// Garage car models are prefabs under Resources/Cars, named by car id.
+	public static CarResources LoadGarageCar(string id)
+	{
+		GameObject prefab = Resources.Load("Cars/" + id) as GameObject;
+		GameObject car = (GameObject)Object.Instantiate(prefab);
+		return car.GetComponent<CarResources>();
+	}
+}

@@ -1,0 +1,6 @@
+// Kinds of player actions that count towards the next level.
+public enum UserActionCategory
+{
+	BuyCar,
+	BuyColor,
+}
