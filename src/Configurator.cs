@@ -3,7 +3,6 @@ public class Configurator
 {
 	static Configurator instance;
 
-
 	public static Configurator Instance
 	{
 		get { return instance ?? (instance = new Configurator()); }

@@ -34,7 +34,6 @@ public static class DataModel
 	public static int timeToCompleteLatestTask { get; set; }
 	public static UILobbyPick.PickType type { get; set; }
 
-
 	// Loads the saved player, race manager and inventory (new ones when nothing was saved).
 	public static void Init()
 	{

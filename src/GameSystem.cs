@@ -7,7 +7,6 @@ public static class GameSystem
 	// Values last picked under each key of RandomRange(min, max, key, repeats).
 	static readonly Dictionary<string, List<int>> recent = new Dictionary<string, List<int>>();
 
-
 	// Maps value from [inMin, inMax] to [outMin, outMax], unclamped.
 	public static float mapRange(float inMin, float inMax, float outMin, float outMax, float value)
 	{

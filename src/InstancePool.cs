@@ -6,7 +6,6 @@ public static class InstancePool
 {
 	static readonly List<Object> instances = new List<Object>();
 
-
 	public static void Register(Object instance)
 	{
 		if (!instances.Contains(instance))

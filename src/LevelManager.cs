@@ -8,7 +8,6 @@ public class LevelManager
 
 	static LevelManager instance;
 
-
 	public static LevelManager Instance
 	{
 		get { return instance ?? (instance = new LevelManager()); }

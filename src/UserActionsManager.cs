@@ -18,7 +18,6 @@ public class UserActionsManager
 	static UserActionsManager instance;
 	State state;
 
-
 	public static UserActionsManager Instance
 	{
 		get { return instance ?? (instance = new UserActionsManager()); }

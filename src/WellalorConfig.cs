@@ -9,7 +9,6 @@ public static class WellalorConfig
 {
 	static Dictionary<string, string> values;
 
-
 	public static T Get<T>(string key, T defaultValue)
 	{
 		string text;
