@@ -44,5 +44,4 @@ public static class DataModel
 		Inventory = Inventory.Load();
 		IsInitialized = true;
 	}
-
 }
