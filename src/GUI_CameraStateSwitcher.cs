@@ -80,6 +80,8 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 	
 	void OnEnable ()
 	{
+		FingerGestures.OnPinchBegin += FingerGestures_OnPinchBegin;
+		FingerGestures.OnPinchEnd += FingerGestures_OnPinchEnd;
 	}
 	
 	/// <summary>
@@ -105,11 +107,12 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 	
 	void OnDisable ()
 	{
+		FingerGestures.OnPinchBegin -= FingerGestures_OnPinchBegin;
+		FingerGestures.OnPinchEnd -= FingerGestures_OnPinchEnd;
 	}
 	
 	/// <summary>
-	/// state is set only in Start and never changed by pinching, so Toggle follows whatever value
-	/// it holds.
+	/// PinchUp sets state IN and PinchDown sets OUT, so Toggle switches between the two.
 	/// </summary>
 	public void Toggle()
 	{
@@ -137,6 +140,7 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 		// orbits on small swipes.
 		cogScript.xTreshholdSwipe = 360;
 		cogScript.yTreshholdSwipe = 200;
+		state = camState.IN;
 		
 		for (int i = 0; i < GuiElements.Length; i++)
 			GuiElements[i].Show();
@@ -149,6 +153,7 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 		
 		cogScript.xTreshholdSwipe = 2;
 		cogScript.yTreshholdSwipe = 2;
+		state = camState.OUT;
 		
 
 		foreach (Showable s in GuiElements)

@@ -319,7 +319,7 @@ public class PlayerInfo : SaveableClass {
     /// determines if we have enought gold in game
     /// </summary>
 	public bool IsEnoughGold(ObscuredInt needed) {
-        return true;
+        return gold >= needed;
     }
 
     /// <summary>
@@ -333,7 +333,7 @@ public class PlayerInfo : SaveableClass {
     /// determines if we have enought real card money
     /// </summary>
     public bool IsEnoughPremium(ObscuredInt needed) {
-       return true;
+       return premium >= needed;
     }
 
     public override string keyToSave {

@@ -8,6 +8,7 @@ public class ShaderBend : MonoBehaviour {
 	public float bias;
 	// Use this for initialization
 	void Start () {
+		UpdateAll();
 	}
 
 	public void SetOffset (float value) {

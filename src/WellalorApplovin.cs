@@ -17,6 +17,7 @@ public class WellalorApplovin : MonoBehaviour
         AppLovin.SetUnityAdListener(gameObject.name);
         // preload an interstitial
         AppLovin.PreloadInterstitial();
+        AppLovin.LoadRewardedInterstitial();
     }
 
     /// <summary>
