@@ -88,8 +88,9 @@ public class CarBuyableItem : BuyableItem, ICloneable
 
     private void CountHealthBonus()
     {
-        this.healthBonus = 1f;
+        // The slot is read first: padding the slots resets the cached stats.
         BuyableItem itemInSlot = this.GetItemInSlot(BuyableItemType.Vynil);
+        this.healthBonus = 1f;
         if (itemInSlot != null)
         {
             VynilBuyableItem vynilBuyableItem = itemInSlot as VynilBuyableItem;
@@ -124,8 +125,9 @@ public class CarBuyableItem : BuyableItem, ICloneable
 
     private void CountFuel()
     {
-        this.fuelBonus = 1f;
+        // The slot is read first: padding the slots resets the cached stats.
         BuyableItem itemInSlot = this.GetItemInSlot(BuyableItemType.Disk);
+        this.fuelBonus = 1f;
         if (itemInSlot != null)
         {
             DiskBuyableItem diskBuyableItem = itemInSlot as DiskBuyableItem;

@@ -201,8 +201,8 @@ public class GarageTests : HostTest
 	{
 		Shop();
 		var car = car0.CarBuyableItem;
-		Assert.Equal(10, car.Slots.Count);
 		Assert.Equal((100f, 80f), (car.Health, car.Fuel));
+		Assert.Equal(10, car.Slots.Count);
 		car.Slots[(int)BuyableItemType.Vynil] = "flames";
 		car.Slots[(int)BuyableItemType.Disk] = "rim";
 		car.ResetStats();
