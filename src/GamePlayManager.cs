@@ -475,8 +475,9 @@ public class GamePlayManager : MonoBehaviour {
 	bool sloMoActive = false;
 	private void ActivateSloMo(bool val)
 	{
-			// Calls that ask for the state already in place are ignored.
-			if (val == sloMoActive) return;
+			// Calls that ask for the state already in place are ignored: slowing while a tween runs,
+			// resuming when no slow motion was asked (timeTweener is held from slowing to resuming).
+			if (val ? sloMoActive : timeTweener == null) return;
 			
 			// True in both branches: it marks a tween in progress and is cleared on completion.
 			sloMoActive = true;

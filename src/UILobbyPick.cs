@@ -230,6 +230,7 @@ public class UILobbyPick : MonoBehaviour
             {
                 manager.active.OnCloseWindow();
             }
+            if (manager.freeRacePick.opened) manager.freeRacePick.OnCloseWindow();
 
             manager.active = this;
 

@@ -274,6 +274,11 @@ public class LobbyTests : HostTest, IDisposable
 		Host.Run(1);
 		Assert.False(man.freeridepick);
 		Assert.Equal(new Vector2(190, 190), Size(free.border));
+		// Opening a site closes the free ride too, so the site's race is not a free ride.
+		free.OnShowData();
+		lab.OnShowData();
+		Host.Run(1);
+		Assert.False(free.opened || man.freeridepick);
 	}
 
 	[Fact]

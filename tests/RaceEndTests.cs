@@ -19,7 +19,7 @@ public class RaceEndTests : HostTest
 	static void Click(Component c) => Host.Send(c.gameObject, "OnClick");
 
 	// The race scene (a mission: its start button's data) with the windows the scene's prefabs hold: revive (a gold and a video
-	// countdown button that also reset the time scale, the give-up button), finish (its bar ends in the level check), pause,
+	// countdown button, the give-up button), finish (its bar ends in the level check), pause,
 	// not enough money; the video manager.
 	static RaceScene Scene(MissionData mission = null, int gold = 5000, int bullets = 100)
 	{
@@ -30,7 +30,6 @@ public class RaceEndTests : HostTest
 		{
 			var b = Child<reviveButtonTime>(revive, reason.ToString());
 			(b.reason, b.slider, b.onComplete) = (reason, b.gameObject.AddComponent<Image>(), new UnityEvent());
-			b.gameObject.AddComponent<timeScaleOnClick>();
 		}
 		Child<FinishGameButton>(revive);
 		var finish = Window(WindowType.FinishGame);
@@ -48,7 +47,6 @@ public class RaceEndTests : HostTest
 		f.startConditionalTutorial.steps = new List<GameObject> { Child<Transform>(finish, "step1").gameObject };
 		Window(WindowType.PauseGame).AddComponent<Unpause>();
 		Window(WindowType.NotEnoughMoney);
-		StartRaceButton.missionData = mission;
 		var s = RaceScene.Build(mission);
 		RaceScene.Add<VideoManager>();
 		Host.Frame();
@@ -83,10 +81,10 @@ public class RaceEndTests : HostTest
 		Assert.True(s.Player.isActive);
 		var fill = buttons[0].slider.fillAmount;
 		Host.Run(4.8f);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.InRange(Time.timeScale, 0.99f, 1f);	// eased back
 		Assert.Equal(fill, buttons[0].slider.fillAmount);	// the countdown stopped
 		Assert.Equal(LayerMask.NameToLayer("IgnoreMobsTemporary"), body.layer);
-		Host.Run(0.3f);
+		Host.Run(0.5f);
 		Assert.Equal(LayerMask.NameToLayer("PlayerBody"), body.layer);
 
 		s.Gpm.GameOver();
@@ -275,9 +273,11 @@ public class RaceEndTests : HostTest
 			figures.Select(l => l.text));
 		Assert.Equal((int)race.PointsWithBonus + " Points", f.scoresValue.text);
 
-		// a later end of any kind pays nothing more; a poorer next race keeps the bests
+		// a later end of any kind pays nothing more, the settled race takes no more; a poorer next race keeps the bests
 		ReviveManager.Instance.HideAndShowFinishWindow();
 		s.Gpm.GameOverTimeOut();
+		race.AddDistance(5);
+		race.RegisterNearMiss(2);
 		DataModel.RaceManager.StartRace(DataModel.RaceManager.PrepareRace());
 		Assert.Equal(5000 + (int)race.Gold, Gold);
 		DataModel.RaceManager.AbortRace();

@@ -64,14 +64,17 @@ public class RaceScene
 		g.SetActive(true);
 	}
 
-	/// Starts a race for the mission (null: free ride) the way StartRaceButton does, and loads the scene.
+	/// Starts a race for the mission (null: free ride) with the race's restart button (the lobby's start left the
+	/// mission; no ad loaded yet), through the loading scene.
 	public static RaceScene Build(MissionData mission = null, bool go = true)
 	{
 		Register();
-		Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone();
-		DataModel.RaceManager.StartRace(DataModel.RaceManager.PrepareRace(mission));
-		Host.LoadNow("Race");
-		Host.Frame();
+		StartRaceButton.missionData = mission;
+		Add<VideoManager>();
+		var start = Add<StartRaceButton>();
+		(start.restartCurrent, start.scene) = (true, "Race");
+		start.StartRace();
+		for (int i = 0; i < 3; i++) Host.Frame();
 		if (go) Last.Go();
 		return Last;
 	}

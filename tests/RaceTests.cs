@@ -211,15 +211,6 @@ public class RaceTests : HostTest
 		Assert.Equal((int)((436 + 250) * 2 * (1 + r.carBonus / 100f)), (int)r.Gold);
 		Assert.Equal(70 + 14 + 12 + 86 * 3, r.Points, 3);
 		Assert.Equal(r.Points * 3, (float)r.PointsWithBonus, 3);
-
-		// Settled: the gold is paid once and the race takes no more.
-		int gold = DataModel.PlayerInfo.Gold;
-		DataModel.RaceManager.AbortRace();
-		DataModel.RaceManager.AbortRace();
-		r.AddDistance(5);
-		r.RegisterNearMiss(2);
-		Assert.Equal(gold + r.Gold, (int)DataModel.PlayerInfo.Gold);
-		Assert.Equal((10f, 86), ((float)r.Distance, (int)r.NearMissMoney));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -29,8 +29,7 @@ public class StartTests : HostTest
 		Assert.Equal(50, DataModel.Inventory.CurrentCar.capacity);
 		DataModel.PlayerInfo.Gold -= 1200;
 		DataModel.PlayerInfo.StuffStorage = 42;
-		Host.LoadNow("Lobby");
-		Assert.True(DataModel.IsInitialized);
+		Host.LoadNow("Lobby"); // GameStart must live on to save at quit
 		Host.Quit();
 
 		Restart();

@@ -5,13 +5,12 @@ public static class AppLovin
 {
     // Host-side: the next rewarded show is rejected (no reward); whether a rewarded ad is loaded.
     public static bool NextResultFails;
-    public static bool Initialized;
     public static bool RewardedReady;
     static string listenerName;
 
-    static AppLovin() { Host.OnReset += () => { NextResultFails = false; Initialized = false; RewardedReady = false; listenerName = null; }; }
+    static AppLovin() { Host.OnReset += () => { NextResultFails = false; RewardedReady = false; listenerName = null; }; }
 
-    public static void InitializeSdk() { Initialized = true; }
+    public static void InitializeSdk() { }
     public static void SetUnityAdListener(string gameObjectName) { listenerName = gameObjectName; }
     public static void PreloadInterstitial() { Send("LOADEDINTER"); }
 

@@ -20,20 +20,19 @@ namespace AppodealAds.Unity.Api
     {
         public const int REWARDED_VIDEO = 128;
 
-        // Host-side: the next show fails (no reward); the initialize call's key and types; disabled networks.
+        // Host-side: the next show fails (no reward); the initialize call's key.
         public static bool NextResultFails;
         public static string AppKey;
         static int loadedTypes;
         static IRewardedVideoAdListener listener;
-        public static readonly System.Collections.Generic.List<string> DisabledNetworks = new System.Collections.Generic.List<string>();
 
         static Appodeal()
         {
-            Host.OnReset += () => { NextResultFails = false; AppKey = null; loadedTypes = 0; listener = null; DisabledNetworks.Clear(); };
+            Host.OnReset += () => { NextResultFails = false; AppKey = null; loadedTypes = 0; listener = null; };
         }
 
         public static void disableLocationPermissionCheck() { }
-        public static void disableNetwork(string network) { DisabledNetworks.Add(network); }
+        public static void disableNetwork(string network) { }
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener l) { listener = l; }
 
         public static void initialize(string appKey, int adTypes)

@@ -14,8 +14,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class RewardBasedVideoAd
@@ -31,15 +29,12 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
 
-        // Host-side: the ad unit of the last LoadAd and how many loads were requested.
-        public string AdUnitId;
-        public int LoadCount;
+        string AdUnitId;
         bool loaded;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             AdUnitId = adUnitId;
-            LoadCount++;
             loaded = true;
         }
 
@@ -51,7 +46,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("GoogleMobileAds: show rewarded video " + AdUnitId);
             if (NextResultFails) NextResultFails = false;
-            else if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+            else if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }

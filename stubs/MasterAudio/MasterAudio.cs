@@ -1,26 +1,21 @@
-// Stand-in for Master Audio (plays nothing: records the sounds asked for, keeps bus volumes, steps playlists).
+// Stand-in for Master Audio (plays nothing: records the sounds asked for, steps playlists).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class PlaySoundResult
 {
-    public bool SoundPlayed = true;
-    public object ActingVariation = null;
 }
 
 public static class MasterAudio
 {
     // Host-side: names of the sounds played since the last Host.Reset, in order.
     public static readonly List<string> Played = new List<string>();
-    // Host-side: bus volumes set by FadeBusToVolume, buses stopped by StopBus.
-    public static readonly Dictionary<string, float> BusVolumes = new Dictionary<string, float>();
-    public static readonly List<string> StoppedBuses = new List<string>();
 
     public static float MasterVolumeLevel { get; set; } = 1f;
 
     static MasterAudio()
     {
-        Host.OnReset += () => { Played.Clear(); BusVolumes.Clear(); StoppedBuses.Clear(); MasterVolumeLevel = 1f; };
+        Host.OnReset += () => { Played.Clear(); MasterVolumeLevel = 1f; };
     }
 
     public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
@@ -37,10 +32,9 @@ public static class MasterAudio
         return new PlaySoundResult();
     }
 
-    public static void StopBus(string busName) { StoppedBuses.Add(busName); }
+    public static void StopBus(string busName) { }
 
-    // The fade completes at once (no audio is mixed).
-    public static void FadeBusToVolume(string busName, float newVolume, float fadeTime) { BusVolumes[busName] = newVolume; }
+    public static void FadeBusToVolume(string busName, float newVolume, float fadeTime) { }
 }
 
 public class PlaylistController : MonoBehaviour
