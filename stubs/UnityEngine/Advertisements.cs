@@ -16,18 +16,13 @@ namespace UnityEngine.Advertisements
         public static DebugLevel debugLevel { get; set; }
         public static bool isSupported => true;
         public static bool isInitialized { get; private set; }
-        public static bool isShowing => false;
         // Host-side: the result the next Show answers with, and how many times Show was called.
         public static ShowResult NextResult { get; set; } = ShowResult.Finished;
         public static int ShowCount { get; private set; }
         static Advertisement() { Host.OnReset += () => { isInitialized = false; NextResult = ShowResult.Finished; ShowCount = 0; debugLevel = DebugLevel.None; }; }
 
         public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
-        public static bool IsReady() => isInitialized;
         public static bool IsReady(string placementId) => isInitialized;
-        public static void Show() => Show(null, null);
-        public static void Show(string placementId) => Show(placementId, null);
-        public static void Show(ShowOptions options) => Show(null, options);
         public static void Show(string placementId, ShowOptions options)
         {
             ShowCount++;

@@ -15,15 +15,10 @@ namespace UnityEngine
 		public Transform transform => go.transform;
 		public override string name { get => go.name; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-		public void SendMessage(string methodName, object value = null) => Host.Send(go, methodName, value);
 
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Renderer renderer => GetComponent<Renderer>();
@@ -62,21 +57,13 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			var m = Host.FindMethod(GetType(), methodName, value != null);
-			var c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
-			if (c != null) c.methodName = methodName;
-			return c;
+			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
 		}
-		public void StopCoroutine(IEnumerator routine) => Stop(c => c.root == routine);
-		public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-		public void StopCoroutine(string methodName) => Stop(c => c.methodName == methodName);
 		public void StopAllCoroutines() => Stop(c => true);
 		void Stop(Func<Coroutine, bool> which)
 		{
 			foreach (var c in routines.Where(which).ToList()) { c.done = true; routines.Remove(c); }
 		}
-
-		public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class YieldInstruction { }
@@ -93,7 +80,6 @@ namespace UnityEngine
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal IEnumerator root;
-		internal string methodName;
 		internal object wait;
 		internal float until;
 		internal int frame;

@@ -31,10 +31,8 @@ namespace UnityEngine
 		internal void Attach(Component c) { c.go = this; comps.Add(c); }
 
 		public Transform transform => (Transform)comps[0];
-		public GameObject gameObject => this;
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string t) => tag == t;
 		public bool activeSelf => activeFlag;
 		public bool activeInHierarchy => activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value)
@@ -61,22 +59,13 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
-		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
 			Host.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T c) return c;
-			return default;
-		}
 
 		public void SendMessage(string methodName, object value = null) => Host.Send(this, methodName, value);
 
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
-		public Renderer renderer => GetComponent<Renderer>();
-		public Animation animation => GetComponent<Animation>();
 
 		// By name, or by path "a/b" from a root.
 		public static GameObject Find(string name) =>

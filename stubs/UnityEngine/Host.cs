@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<(Object obj, float due)> pendingDestroy = new List<(Object, float)>();
-		static readonly List<(MonoBehaviour mb, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
 		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static string pendingLevel;
@@ -24,7 +23,7 @@ namespace UnityEngine
 		public static void Reset(bool keepPrefs = false)
 		{
 			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
-			objects.Clear(); pendingDestroy.Clear(); invokes.Clear(); prefabs.Clear(); Scenes.Clear(); Exceptions.Clear();
+			objects.Clear(); pendingDestroy.Clear(); prefabs.Clear(); Scenes.Clear(); Exceptions.Clear();
 			pendingLevel = null;
 			Time.Reset(); Input.Reset(); Application.Reset(); Screen.Reset(); Resources.Reset(); PlayerPrefs.Reset(keepPrefs);
 			Debug.Logs.Clear();
@@ -39,11 +38,6 @@ namespace UnityEngine
 				if (!c.started && c.awoken) { c.started = true; Call(c, "Start"); }
 			Phase(gos, "FixedUpdate");
 			Phase(gos, "Update");
-			foreach (var inv in invokes.Where(i => Time.time >= i.due).ToList())
-			{
-				invokes.Remove(inv);
-				if (inv.mb) Call(inv.mb, inv.method);
-			}
 			RunCoroutines(gos, false);
 			try { OnTweens?.Invoke(Time.deltaTime, dt); } catch (Exception e) { Report(e); }
 			Phase(gos, "LateUpdate");
@@ -230,7 +224,6 @@ namespace UnityEngine
 			Call(b, b.enabledFlag ? "OnEnable" : "OnDisable");
 		}
 
-		internal static void AddInvoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
 		internal static void ScheduleDestroy(Object obj, float delay) => pendingDestroy.Add((obj, Time.time + delay));
 
 		internal static void DestroyNow(Object obj)

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         // Host-side: length in seconds (0 = unknown, the clip never ends by itself).
         public float length { get; set; }
-        public AudioClip() { }
         public AudioClip(string name, float length) { this.name = name; this.length = length; }
     }
 
@@ -18,17 +17,10 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public float time;
         public bool isPlaying { get; private set; }
-        // Host-side: how many times Play/PlayOneShot were called, and the last clip played.
-        public int PlayCount { get; private set; }
-        public AudioClip LastPlayed { get; private set; }
-        public void Play() { isPlaying = clip != null; time = 0; PlayCount++; LastPlayed = clip; }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { PlayCount++; LastPlayed = c; }
+        public void Play() { isPlaying = clip != null; time = 0; }
         public void Stop() { isPlaying = false; time = 0; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
         // Ends a non-looping clip once its length has played.
         void Update()
         {
@@ -43,13 +35,8 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
         public float emissionRate = 10f;
-        public bool loop = true;
-        public int particleCount { get; private set; }
         public void Play(bool withChildren = true) { isPlaying = true; isPaused = false; }
         public void Stop(bool withChildren = true) { isPlaying = false; isPaused = false; }
-        public void Pause(bool withChildren = true) { isPlaying = false; isPaused = true; }
-        public void Clear(bool withChildren = true) { particleCount = 0; }
-        public void Emit(int count) { particleCount += count; }
     }
 
     public class Animator : Behaviour
@@ -57,16 +44,11 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         // Host-side: triggers set and not yet reset (a state machine would consume them).
         public readonly HashSet<string> Triggers = new HashSet<string>();
-        public float speed = 1f;
         T Get<T>(string n) => parameters.TryGetValue(n, out var v) && v is T t ? t : default;
         public bool GetBool(string n) => Get<bool>(n);
         public void SetBool(string n, bool v) => parameters[n] = v;
-        public float GetFloat(string n) => Get<float>(n);
         public void SetFloat(string n, float v) => parameters[n] = v;
-        public int GetInteger(string n) => Get<int>(n);
-        public void SetInteger(string n, int v) => parameters[n] = v;
         public void SetTrigger(string n) => Triggers.Add(n);
-        public void ResetTrigger(string n) => Triggers.Remove(n);
     }
 
     public class AnimationState
@@ -74,8 +56,6 @@ namespace UnityEngine
         public string name;
         public float speed = 1f;
         public float time;
-        public float length;
-        public float weight = 1f;
         public bool enabled;
     }
 
@@ -93,8 +73,6 @@ namespace UnityEngine
                 return s;
             }
         }
-        public bool isPlaying { get { foreach (var s in states.Values) if (s.enabled) return true; return false; } }
-        public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.enabled;
         public bool Play() => Play(clipName);
         public bool Play(string name)
         {
@@ -103,20 +81,16 @@ namespace UnityEngine
             return true;
         }
         public void Stop() { foreach (var s in states.Values) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { if (states.TryGetValue(name, out var s)) { s.enabled = false; s.time = 0; } }
     }
 
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public float range = 10f;
-        public Color color = Color.white;
     }
 
     public class LensFlare : Behaviour
     {
         public float brightness = 1f;
-        public Color color = Color.white;
     }
 
     [RequireComponent(typeof(MeshRenderer))]
@@ -126,15 +100,11 @@ namespace UnityEngine
         public Color color = Color.white;
         public Font font;
         public int fontSize;
-        public float characterSize = 1f;
         public TextAnchor anchor = TextAnchor.UpperLeft;
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 }

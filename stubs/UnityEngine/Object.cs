@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public virtual string name { get => objName ?? ""; set => objName = value; }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
@@ -55,8 +54,6 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 
-		public static Object Instantiate(Object original) => Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 

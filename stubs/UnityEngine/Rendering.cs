@@ -11,13 +11,10 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float depth;
-        public Color backgroundColor = Color.black;
         public int cullingMask = -1;
         public RenderTexture targetTexture;
         float? _aspect;
         public float aspect { get => _aspect ?? (Screen.height > 0 ? Screen.width / (float)Screen.height : 1f); set => _aspect = value; }
-        public void ResetAspect() { _aspect = null; }
 
         // The first enabled camera tagged "MainCamera", else the first enabled camera.
         public static Camera main
@@ -60,8 +57,6 @@ namespace UnityEngine
             }
             set { _shared = _instance = value; }
         }
-        public Material[] sharedMaterials { get => _shared != null ? new[] { _shared } : new Material[0]; set => sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
-        public Material[] materials { get => new[] { material }; set => material = value != null && value.Length > 0 ? value[0] : null; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -78,15 +73,8 @@ namespace UnityEngine
             foreach (var kv in source.props) props[kv.Key] = kv.Value;
         }
         T Get<T>(string n, T def) => props.TryGetValue(n, out var v) && v is T t ? t : def;
-        public bool HasProperty(string n) => props.ContainsKey(n);
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => Get(n, Color.white);
-        public void SetFloat(string n, float f) => props[n] = f;
-        public float GetFloat(string n) => Get(n, 0f);
-        public void SetInt(string n, int i) => props[n] = (float)i;
-        public int GetInt(string n) => (int)GetFloat(n);
-        public void SetVector(string n, Vector4 v) => props[n] = v;
-        public Vector4 GetVector(string n) => Get(n, Vector4.zero);
         public void SetTexture(string n, Texture t) => props[n] = t;
         public Texture GetTexture(string n) => Get<Texture>(n, null);
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
@@ -113,7 +101,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
@@ -132,12 +119,8 @@ namespace UnityEngine
         public int antiAliasing = 1;
         public bool isPowerOfTwo;
         public bool useMipMap;
-        public bool created;
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; this.depth = depth; this.format = format; }
-        public bool Create() => created = true;
-        public void Release() { created = false; }
-        public bool IsCreated() => created;
         public static RenderTexture GetTemporary(int width, int height, int depth = 0, RenderTextureFormat format = RenderTextureFormat.Default)
         {
             var t = new RenderTexture(width, height, depth, format);
@@ -149,8 +132,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
     }
 
     public class Font : Object
@@ -164,11 +145,9 @@ namespace UnityEngine
         // Host-side record of the last Blit / BlitMultiTap.
         public class BlitCall { public Texture source; public RenderTexture dest; public Material material; public Vector2[] offsets; }
         public static BlitCall LastBlit;
-        public static int BlitCount;
-        static Graphics() { Host.OnReset += () => { LastBlit = null; BlitCount = 0; }; }
-        static void Record(Texture s, RenderTexture d, Material m, Vector2[] o) { LastBlit = new BlitCall { source = s, dest = d, material = m, offsets = o }; BlitCount++; }
+        static Graphics() { Host.OnReset += () => { LastBlit = null; }; }
+        static void Record(Texture s, RenderTexture d, Material m, Vector2[] o) { LastBlit = new BlitCall { source = s, dest = d, material = m, offsets = o }; }
         public static void Blit(Texture source, RenderTexture dest) => Record(source, dest, null, null);
-        public static void Blit(Texture source, RenderTexture dest, Material mat) => Record(source, dest, mat, null);
         public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) => Record(source, dest, mat, offsets);
     }
 
@@ -185,7 +164,6 @@ namespace UnityEngine
         public static void DrawWireCube(Vector3 center, Vector3 size) => Add("WireCube", center, size, 0);
         public static void DrawLine(Vector3 from, Vector3 to) => Add("Line", from, to, 0);
         public static void DrawSphere(Vector3 center, float radius) => Add("Sphere", center, Vector3.zero, radius);
-        public static void DrawWireSphere(Vector3 center, float radius) => Add("WireSphere", center, Vector3.zero, radius);
     }
 
     public static class GeometryUtility

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; private set; }
 
 		// Host side.
-		public static void SetKey(KeyCode key, bool isHeld) { if (isHeld) held.Add(key); else held.Remove(key); }
 		public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
 		public static void ReleaseKey(KeyCode key) { up.Add(key); held.Remove(key); }
 		public static void SetTouches(params Touch[] touches) => touchList = (Touch[])touches.Clone();
@@ -97,8 +96,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => V[key] = value;
 		public static void SetString(string key, string value) => V[key] = value ?? "";
 		public static bool HasKey(string key) => V.ContainsKey(key);
-		public static void DeleteKey(string key) => V.Remove(key);
-		public static void DeleteAll() => V.Clear();
 
 		public static void Save()
 		{
@@ -133,9 +130,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 		// Host side: the last URL passed to OpenURL, and whether Quit was called.
 		public static string lastOpenedURL { get; private set; }
 		public static bool isQuitting { get; private set; }
@@ -168,23 +162,16 @@ namespace UnityEngine
 			if (toConsole) Console.WriteLine(s);
 		}
 		public static void Log(object message) => Write("Log: ", message);
-		public static void Log(object message, Object context) => Write("Log: ", message);
 		public static void LogWarning(object message) => Write("Warning: ", message);
-		public static void LogWarning(object message, Object context) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
-		public static void LogError(object message, Object context) => Write("Error: ", message);
 		public static void LogException(Exception exception) => Write("Exception: ", exception);
 	}
 
 	public class TextAsset : Object
 	{
-		readonly byte[] data;
 		readonly string content;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { content = text; data = Encoding.UTF8.GetBytes(text); }
-		internal TextAsset(byte[] bytes, string text) { data = bytes; content = text; }
+		public TextAsset(string text) { content = text; }
 		public string text => content;
-		public byte[] bytes => data;
 		public override string ToString() => content;
 	}
 
@@ -201,21 +188,9 @@ namespace UnityEngine
 			var file = Directory.Exists(dir)
 				? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Where(f => !f.EndsWith(".meta")).OrderBy(f => f).FirstOrDefault()
 				: null;
-			Object r = file != null ? new TextAsset(File.ReadAllBytes(file), File.ReadAllText(file)) : (Object)new Texture2D(2, 2);
+			Object r = file != null ? new TextAsset(File.ReadAllText(file)) : (Object)new Texture2D(2, 2);
 			r.name = Path.GetFileName(path);
 			return cache[path] = r;
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			if (Load(path) is T t) return t;
-			if (typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T) == typeof(GameObject) || typeof(T) == typeof(TextAsset)) return null;
-			var key = path + "\n" + typeof(T).FullName;
-			if (cache.TryGetValue(key, out var c) && c) return (T)c;
-			try { t = (T)Activator.CreateInstance(typeof(T), true); } catch (MissingMethodException) { return null; }
-			t.name = Path.GetFileName(path);
-			cache[key] = t;
-			return t;
 		}
 
 		internal static void Reset() => cache.Clear();
@@ -226,7 +201,6 @@ namespace UnityEngine
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
 		public static float dpi { get; set; } = 160f;
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 		internal static void Reset() { width = 1280; height = 720; dpi = 160f; }
 	}
 
@@ -474,14 +448,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
-
+	// No members are used; the class keeps the namespace for the scripts' using directive.
 	public sealed class SceneManager
 	{
-		public static void LoadScene(string sceneName) => Application.LoadLevel(sceneName);
-		public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName };
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => lp; set => lp = value; }
 		public Quaternion localRotation { get => lr; set => lr = value; }
 		public Vector3 localScale { get => ls; set => ls = value; }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 		public Vector3 position
 		{
 			get => par == null ? lp : par.TransformPoint(lp);
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public Vector3 up => rotation * Vector3.up;
 
 		public Transform parent { get => par; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == par) return;
@@ -64,18 +62,6 @@ namespace UnityEngine
 		public int childCount => kids.Count;
 		public Transform GetChild(int index) => kids[index];
 		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
-		public Transform Find(string n)
-		{
-			var t = this;
-			foreach (var part in n.Split('/'))
-				if ((t = t.kids.Find(k => k.name == part)) == null) return null;
-			return t;
-		}
-		public bool IsChildOf(Transform p) => this == p || par != null && par.IsChildOf(p);
-		public int GetSiblingIndex() => par == null ? 0 : par.kids.IndexOf(this);
-		public void SetSiblingIndex(int i) { if (par == null) return; par.kids.Remove(this); par.kids.Insert(Mathf.Clamp(i, 0, par.kids.Count), this); }
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -88,17 +74,14 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-		public void Translate(Vector3 v) => position += rotation * v;
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers);
 			else rotation = Quaternion.Euler(eulers) * rotation;
 		}
 		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-		public void Rotate(Vector3 axis, float angle) => lr = lr * Quaternion.AngleAxis(angle, axis);
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -114,8 +97,6 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta { get; set; }
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 
 		public Vector2 anchoredPosition { get => new Vector2(lp.x, lp.y); set => lp = new Vector3(value.x, value.y, lp.z); }
 		public Vector3 anchoredPosition3D { get => lp; set => lp = value; }
