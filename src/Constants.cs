@@ -35,9 +35,7 @@ public static class Constants
 
 	public static class Scenes
 	{
-		public const string StartMenu = "StartMenu";
 		public const string CarShop = "CarShop";
-		public const string Lobby = "LobbyNew";
 
 		// Scene names are written "CarShop" and "carShop" by the callers.
 		public static bool IsInCarShop()

@@ -1,12 +1,10 @@
 // A garage item's bonus as seen from the items the GarageManager holds.
 public class GarageItem
 {
-	public readonly string id;
 	public readonly float bonus;
 
-	public GarageItem(string id, float bonus)
+	public GarageItem(float bonus)
 	{
-		this.id = id;
 		this.bonus = bonus;
 	}
 }
@@ -31,6 +29,6 @@ public class GarageItemsObserver
 	public GarageItem GetItem(string id)
 	{
 		BuyableItemView view = GarageManager.Instance.GetItem(id);
-		return view == null ? null : new GarageItem(id, view.BuyableItem.itemBonus);
+		return view == null ? null : new GarageItem(view.BuyableItem.itemBonus);
 	}
 }

@@ -13,9 +13,4 @@ public class OneButtonWindow : Window
 		window.caption.text = caption;
 		window.text.text = text;
 	}
-
-	public void OnOk()
-	{
-		Hide();
-	}
 }

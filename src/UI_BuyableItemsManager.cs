@@ -15,7 +15,6 @@ public class UI_BuyableItemsManager : MonoBehaviour
 	public void ShowCars() { Show(BuyableItemType.Car); }
 	public void ShowColors() { Show(BuyableItemType.Color); }
 	public void ShowDisks() { Show(BuyableItemType.Disk); }
-	public void ShowVynils() { Show(BuyableItemType.Vynil); }
 
 	public void Show(BuyableItemType type)
 	{

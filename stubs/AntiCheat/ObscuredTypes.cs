@@ -20,7 +20,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override bool Equals(object obj) => obj is ObscuredInt o && Equals(o);
         public override int GetHashCode() => hiddenValue.GetHashCode();
         public override string ToString() => hiddenValue.ToString();
-        public string ToString(string format) => hiddenValue.ToString(format);
     }
 
     [Serializable]
@@ -32,8 +31,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float value) => new ObscuredFloat(value);
         public static implicit operator float(ObscuredFloat value) => value.hiddenValue;
-        public static ObscuredFloat operator ++(ObscuredFloat v) => new ObscuredFloat(v.hiddenValue + 1f);
-        public static ObscuredFloat operator --(ObscuredFloat v) => new ObscuredFloat(v.hiddenValue - 1f);
 
         public bool Equals(ObscuredFloat other) => hiddenValue.Equals(other.hiddenValue);
         public override bool Equals(object obj) => obj is ObscuredFloat o && Equals(o);
