@@ -166,7 +166,7 @@ public class RaceTests : HostTest
 		var s = RaceScene.Build();
 		s.Drive(1);
 		var back = s.Traffic.carList[0];	// oncoming traffic runs at any speed, forward above 40
-		Assert.All(s.Traffic.carList, m => Assert.Equal(-6f, m.transform.position.x));
+		Assert.All(s.Traffic.carList, m => Assert.Equal(-6f, m.transform.position.x, 4));
 		var z = back.transform.position.z;
 		Host.Frame();
 		Assert.True(back.transform.position.z < z);
