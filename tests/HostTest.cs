@@ -45,7 +45,7 @@ public abstract class HostTest
 	}
 
 	/// A new active object with the given component, as a scene file would hold it.
-	protected static T Make<T>(string name = null, Transform parent = null) where T : Component
+	public static T Make<T>(string name = null, Transform parent = null) where T : Component
 	{
 		var go = new GameObject(name ?? typeof(T).Name);
 		if (parent != null) go.transform.parent = parent;

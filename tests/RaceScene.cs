@@ -16,12 +16,7 @@ public class RaceScene
 	public GameObject Hud;
 	public Race Race => DataModel.RaceManager.CurrentRace;
 
-	public static T Add<T>(string name = null, Transform parent = null) where T : Component
-	{
-		var go = new GameObject(name ?? typeof(T).Name);
-		if (parent != null) go.transform.parent = parent;
-		return go.AddComponent<T>();
-	}
+	public static T Add<T>(string name = null, Transform parent = null) where T : Component => HostTest.Make<T>(name, parent);
 
 	static TextMeshProUGUI Label(Transform p) => Add<TextMeshProUGUI>("label", Add<RectTransform>("panel", p).transform);
 
