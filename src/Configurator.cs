@@ -12,11 +12,6 @@ public class Configurator
 
 	Configurator()
 	{
-		PlatformConfiguration = new PlatformConfiguration
-		{
-			unityAdsID = WellalorConfig.Get(WellalorConfig.GetUniqueKey("unity"), string.Empty),
-			appodealKey = WellalorConfig.Get(WellalorConfig.GetUniqueKey("appodeal"), string.Empty),
-			admobVideoKey = WellalorConfig.Get(WellalorConfig.GetUniqueKey("admobVideo"), string.Empty),
-		};
+		PlatformConfiguration = new PlatformConfiguration();
 	}
 }

@@ -230,7 +230,10 @@ public class UILobbyPick : MonoBehaviour
             {
                 manager.active.OnCloseWindow();
             }
-            if (manager.freeRacePick.opened) manager.freeRacePick.OnCloseWindow();
+            if (manager.freeRacePick.opened)
+            {
+                manager.freeRacePick.OnCloseWindow();
+            }
 
             manager.active = this;
 

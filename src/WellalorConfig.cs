@@ -14,10 +14,7 @@ public static class WellalorConfig
 		string text;
 		if (key == null || !Values.TryGetValue(key, out text))
 			return defaultValue;
-		var type = typeof(T);
-		if (type.IsEnum)
-			return (T)Enum.Parse(type, text, true);
-		return (T)Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+		return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
 	}
 
 	// The key of a setting that differs per platform, such as an ad network's id: "unity" on
@@ -38,7 +35,7 @@ public static class WellalorConfig
 			foreach (var line in asset.text.Split('\n'))
 			{
 				var at = line.IndexOf('=');
-				if (at <= 0 || line.TrimStart().StartsWith("#")) continue;
+				if (at <= 0) continue;
 				values[line.Substring(0, at).Trim()] = line.Substring(at + 1).Trim();
 			}
 			return values;

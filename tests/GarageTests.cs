@@ -79,7 +79,7 @@ public class GarageTests : HostTest
 			list = Make<UI_BuyableItemsManager>();
 			list.buttonPrefab = ui;
 			list.panel = panel;
-			list.content = new GameObject("Content", typeof(RectTransform)).transform;
+			list.content = Make<RectTransform>("Content");
 		};
 		if (!load) return;
 		Host.LoadNow("CarShop");
@@ -126,7 +126,7 @@ public class GarageTests : HostTest
 		Assert.Equal(Color.blue, res.body.material.color);
 		rim.Preview(res);
 		Host.Frame();
-		Assert.All(res.wheels, w => Assert.Equal("rim", w.GetChild(0).name.Replace("(Clone)", "")));
+		Assert.All(res.wheels, w => Assert.Equal("rim", w.Cast<Transform>().First().name.Replace("(Clone)", "")));
 
 		// Revert puts back the look of the part in the car's slot; Apply sets the slot.
 		car0.Apply(red.BuyableItem);
@@ -300,11 +300,11 @@ public class GarageTests : HostTest
 		Host.Scenes["CarShop"] = () =>
 		{
 			shop();
-			var scroll = new GameObject("Scroll", typeof(RectTransform));
+			var scroll = Make<RectTransform>("Scroll").gameObject;
 			scroll.SetActive(false);
 			var rect = scroll.AddComponent<ScrollRect>();
 			rect.vertical = false;
-			mask = new GameObject("Mask", typeof(RectTransform)) { transform = { parent = scroll.transform } }.transform as RectTransform;
+			mask = Make<RectTransform>("Mask", scroll.transform);
 			mask.sizeDelta = new Vector2(400, 100);
 			content = (RectTransform)list.content;
 			content.parent = mask;

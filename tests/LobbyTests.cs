@@ -270,7 +270,7 @@ public class LobbyTests : HostTest, IDisposable
 		free.startButton.StartRace();
 		Assert.Null(StartRaceButton.missionData);
 		Assert.True(BoosterOpened());
-		nav.OnPointerClick(new PointerEventData(null));
+		nav.OnPointerClick(new PointerEventData());
 		Host.Run(1);
 		Assert.False(man.freeridepick);
 		Assert.Equal(new Vector2(190, 190), Size(free.border));
@@ -314,7 +314,7 @@ public class LobbyTests : HostTest, IDisposable
 		Assert.True((cam.position - (new Vector3(0, 10, 0) - fwd * 20)).magnitude < 0.01f);
 
 		cam.position = new Vector3(0, 10, 0);
-		var e = new PointerEventData(null) { delta = new Vector2(16, 0) };
+		var e = new PointerEventData() { delta = new Vector2(16, 0) };
 		nav.OnBeginDrag(e);
 		Host.Frame();
 		nav.OnDrag(e);

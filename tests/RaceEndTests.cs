@@ -66,7 +66,7 @@ public class RaceEndTests : HostTest
 		Assert.InRange(Time.timeScale, 0f, 0.001f);
 		s.Player.transform.position += new Vector3(4, 3, 2);
 		s.Player.transform.rotation = Quaternion.Euler(0, 120, 0);
-		var buttons = Top.GetComponentsInChildren<reviveButtonTime>();
+		var buttons = Top.gameObject.GetComponentsInChildren<reviveButtonTime>();
 		Host.Run(1);
 		Click(buttons[0]);
 		Assert.Equal(4500, Gold);
@@ -88,13 +88,13 @@ public class RaceEndTests : HostTest
 		Assert.Equal(LayerMask.NameToLayer("PlayerBody"), body.layer);
 
 		s.Gpm.GameOver();
-		Click(Top.GetComponentsInChildren<reviveButtonTime>()[1]);
+		Click(Top.gameObject.GetComponentsInChildren<reviveButtonTime>()[1]);
 		Assert.Equal((1, 4500, RaceState.Playing), (Advertisement.ShowCount, Gold, s.Race.Status));
 		Assert.Null(Top);
 
 		s.Gpm.GameOver();
 		DataModel.deliveringStuff = 20;
-		var timer = Top.GetComponentsInChildren<reviveButtonTime>()[0];
+		var timer = Top.gameObject.GetComponentsInChildren<reviveButtonTime>()[0];
 		var done = false;
 		timer.onComplete.AddListener(() => done = true);
 		Host.Run(29.9f);
@@ -111,7 +111,7 @@ public class RaceEndTests : HostTest
 	{
 		var s = Scene(gold: 1400);
 		s.Drive(1);
-		reviveButtonTime[] Crash() { s.Gpm.GameOver(); return Top.GetComponentsInChildren<reviveButtonTime>(); }
+		reviveButtonTime[] Crash() { s.Gpm.GameOver(); return Top.gameObject.GetComponentsInChildren<reviveButtonTime>(); }
 		Click(Crash()[0]);
 		Assert.Equal((900, RaceState.Playing), (Gold, s.Race.Status));
 		var buttons = Crash();
@@ -146,7 +146,7 @@ public class RaceEndTests : HostTest
 		var pc = cop.AddComponent<PlayerControl>();
 		(pc.control, pc.pursuitAi, pc.lookAtPoint) = (cop.AddComponent<CarControl>(), true, Child<Transform>(cop, "lookAt"));
 		var ai = cop.AddComponent<CopBotAi>();
-		(ai.plCtrtl, ai.control, ai.mCollider, ai.mainBody) = (pc, pc.control, cop.AddComponent<BoxCollider>(), Child<MeshRenderer>(cop));
+		(ai.plCtrtl, ai.control, ai.mCollider, ai.mainBody) = (pc, pc.control, cop.AddComponent<Collider>(), Child<MeshRenderer>(cop));
 		(ai.lightsFX, ai.explosionFX) = (Child<Transform>(cop, "lights").gameObject, Child<Transform>(cop, "explosion").gameObject);
 		ai.explosionFX.SetActive(false);
 		s.Traffic.copPrefab = ai;

@@ -43,7 +43,7 @@ public class RaceScene
 		v.crashEffect = Add<ParticleSystem>("crash", car.transform);
 		v.sparksEffect = Add<ParticleSystem>("sparks", car.transform);
 		v.sparksStayEffect = Add<ParticleSystem>("sparksStay", car.transform);
-		v.ignoredColliders = new Collider[] { Add<BoxCollider>("body", car.transform) };
+		v.ignoredColliders = new Collider[] { Add<Collider>("body", car.transform) };
 		v.bobyMesh = v.MeshFR = Add<MeshRenderer>("mesh", car.transform);
 		v.backFlares = new GameObject("backFlares"); v.backFlares.transform.parent = car.transform;
 		v.backReflectionFlares = new GameObject("backRefl"); v.backReflectionFlares.transform.parent = car.transform;

@@ -89,7 +89,7 @@ public class RaceTests : HostTest
 		Lobby(Mission(), true).StartRace();
 		Host.Frame();	// the race waits in the booster window
 		Assert.Equal(("Lobby", null), (Application.loadedLevelName, DataModel.RaceManager.CurrentRace));
-		var open = Windows.GetLastWindow().GetComponentsInChildren<SelectBooster>();
+		var open = Windows.GetLastWindow().gameObject.GetComponentsInChildren<SelectBooster>();
 
 		open[0].OnClick();	// the first click ever is free
 		Assert.Equal(0, Advertisement.ShowCount);
@@ -116,7 +116,7 @@ public class RaceTests : HostTest
 	public void PedalsAndKeysDriveAlongTheTrackAndTheHudFollows()
 	{
 		var s = RaceScene.Build(Mission(20, 5));
-		var touch = new PointerEventData(null) { pointerId = 1 };
+		var touch = new PointerEventData() { pointerId = 1 };
 		s.Gas.OnPointerDown(touch);
 		Host.Run(2);
 		Assert.Equal(Color.gray, s.Gas.graphics.color);

@@ -118,11 +118,11 @@ public class VisualTests : HostTest
 		var follow = Make<CamSmoothFollow>(); follow.myLastPos = P(0, 2, -6);
 		var an = Off("shake").AddComponent<setAnimationOffset>(); an.gameObject.AddComponent<Animation>(); an.subject = follow; an.animationName = "shake"; an.speed = 2; an.amplitude = 0.5f;
 		an.gameObject.SetActive(true);
-		var roll = Make<RollStabilizer>(); roll.gameObject.AddComponent<Rigidbody>().useGravity = false; roll.transform.rotation = Quaternion.Euler(0, 0, 30);
+		var roll = Make<RollStabilizer>(); roll.gameObject.AddComponent<Rigidbody>(); roll.transform.rotation = Quaternion.Euler(0, 0, 30);
 		Host.Frame();
 		Near(90, bb.transform.eulerAngles.y); Near(10, bb.transform.eulerAngles.x);
 		V(cam.transform.forward, flat.transform.forward);
-		V(P(5, 0.1f, 0), sh.transform.position); V(Vector3.down, sh.transform.forward); V(Vector3.right, sh.transform.up);
+		V(P(5, 0.1f, 0), sh.transform.position); V(-Vector3.up, sh.transform.forward); V(Vector3.right, sh.transform.up);
 		Near(0.5f, shr.material.color.a);
 		Near(2.01f, cr.transform.localScale.x); Assert.Equal(1, cr.transform.localScale.y);
 		Assert.Same(an, setAnimationOffset.instance); Assert.Equal(2, an.animation["shake"].speed);
@@ -138,14 +138,14 @@ public class VisualTests : HostTest
 	[Fact]
 	public void SceneBehavioursSetShaderTargetsFlaresAndPools()
 	{
-		Make<Camera>("main").tag = "MainCamera";
+		Make<Camera>("main").gameObject.tag = "MainCamera";
 		var bend = Off("bend").AddComponent<ShaderBend>(); bend.x = 500; bend.y = -200; bend.offset = 2000; bend.bias = 0.3f; bend.gameObject.SetActive(true);
 		var mir = Off("mirror").AddComponent<setRenterTextureMipmaps>(); mir.cam = Make<Camera>("mcam"); mir.mat = new Material(Shader.Find("Mirror")); mir.gameObject.SetActive(true);
 		var sp = Make<BezierSplineComponent>(); sp.points.AddRange(new[] { Vector3.zero, Vector3.forward, Vector3.forward * 2, Vector3.forward * 3 });
 		var tgt = new GameObject("sun").transform;
 		var cs = Off("flare").AddComponent<cubeSplineSetter>(); cs.flare = Make<LensFlare>(); cs.targetObj = tgt; cs.splineComponent = sp; cs.fadeStart = 0.6f; cs.fadeEnd = 0.4f;
 		cs.gameObject.SetActive(true);
-		void Dot(float d, bool front) { tgt.rotation = Quaternion.Euler(0, front ? 180 - Mathf.Asin(d) * Mathf.Rad2Deg : Mathf.Asin(d) * Mathf.Rad2Deg, 0); Host.Frame(); }
+		void Dot(float d, bool front) { float a = (float)System.Math.Asin(d) * Mathf.Rad2Deg; tgt.rotation = Quaternion.Euler(0, front ? 180 - a : a, 0); Host.Frame(); }
 		var fv = Make<frustumVisible>(); fv.gameObject.AddComponent<MeshRenderer>(); fv.transform.position = P(0, 0, 10);
 		var ps = Host.Prefab("spark").AddComponent<ParticleSystem>();
 		var pool = Off("vfx").AddComponent<LBVfxSpawnPool>(); pool.items = new[] { new LBVfxSpawnPool.Item { prefab = ps, maxCount = 2 } }; pool.gameObject.SetActive(true);
@@ -158,7 +158,7 @@ public class VisualTests : HostTest
 		Dot(0.65f, true); Near(0.6f, cs.flare.brightness); Near(0.375f + 3 / 32f, cs.flare.transform.position.z, 2);
 		Dot(0.65f, false); Assert.Equal(0, cs.flare.brightness);
 		Assert.True(fv.isVisible); fv.transform.position = P(0, 0, -10); Host.Frame(); Assert.False(fv.isVisible);
-		Assert.Same(pool, LBVfxSpawnPool.instance); Assert.Equal(2, pool.transform.childCount);
+		Assert.Same(pool, LBVfxSpawnPool.instance); Assert.Equal(2, pool.transform.Cast<Transform>().Count());
 		var a = pool.Spawn(0, Vector3.one, Quaternion.identity); var b = pool.Spawn(0, Vector3.up, Quaternion.identity);
 		Assert.True(a.isPlaying && a.gameObject.activeSelf && b.gameObject.activeSelf && a != b); V(Vector3.one, a.transform.position);
 		Assert.Null(pool.Spawn(0, Vector3.zero, Quaternion.identity));
@@ -210,7 +210,7 @@ public class VisualTests : HostTest
 		var rot = Quaternion.Euler(0, 45, 0);
 		GizmosExt.DrawCube(Vector3.one, P(1, 2, 3), rot, true);
 		var cube = Gizmos.Calls.Last(); Assert.Equal("WireCube", cube.kind); V(P(1, 2, 3), cube.b);
-		V(Vector3.one, cube.matrix.MultiplyPoint(Vector3.zero)); V(rot * Vector3.forward, cube.matrix.MultiplyVector(Vector3.forward));
+		Assert.Equal(Matrix4x4.TRS(Vector3.one, rot, Vector3.one), cube.matrix);
 		Assert.Equal(Matrix4x4.identity, Gizmos.matrix);
 
 		Host.Frame(); Touch(300);
@@ -273,8 +273,8 @@ public class VisualTests : HostTest
 		Host.Frame();
 		var pro = Object.FindObjectsOfType<TMPro.TextMeshPro>(); var mesh = Object.FindObjectsOfType<TextMesh>();
 		Assert.Equal(3, pro.Length); Assert.Equal(2, mesh.Length);
-		Assert.All(pro, t => Assert.True(t.text == "@" && t.fontSize == 96 && t.color == new Color(1, 1, 0) && t.transform.position == Vector3.zero));
-		Assert.All(mesh, t => Assert.True(t.text == "@" && t.fontSize == 96 && t.color == new Color(1, 1, 0) && t.font == tm.TheFont && t.anchor == TextAnchor.MiddleCenter));
+		Assert.All(pro, t => Assert.True(t.text == "@" && t.fontSize == 96 && t.color.Equals(new Color(1, 1, 0, 1)) && t.transform.position == Vector3.zero));
+		Assert.All(mesh, t => Assert.True(t.text == "@" && t.fontSize == 96 && t.color.Equals(new Color(1, 1, 0, 1)) && t.font == tm.TheFont && t.anchor == TextAnchor.MiddleCenter));
 		Assert.All(mesh, t => Assert.Same(tm.TheFont.material, t.GetComponent<Renderer>().sharedMaterial));
 		Assert.Empty(Host.Exceptions);
 	}

@@ -10,11 +10,7 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InExpo, OutExpo, InOutExpo, InBack, OutBack, InOutBack
-    }
+    public enum Ease { Linear, OutSine, InOutSine, OutQuad, OutCubic, OutExpo, InBack, OutBack }
 
     // Penner easing formulas (back overshoot 1.70158).
     internal static class EaseMath
@@ -25,27 +21,12 @@ namespace DG.Tweening
             switch (e)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1f);
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                case Ease.InCubic: return t * t * t;
                 case Ease.OutCubic: { float u = t - 1f; return u * u * u + 1f; }
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : (t - 1f) * (2f * t - 2f) * (2f * t - 2f) + 1f;
-                case Ease.InExpo: return t == 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1));
                 case Ease.OutExpo: return t == 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
-                case Ease.InOutExpo:
-                    if (t == 0f || t == 1f) return t;
-                    return t < 0.5f ? 0.5f * (float)Math.Pow(2, 20 * t - 10) : 1f - 0.5f * (float)Math.Pow(2, -20 * t + 10);
                 case Ease.InBack: return t * t * ((S + 1f) * t - S);
                 case Ease.OutBack: { float u = t - 1f; return u * u * ((S + 1f) * u + S) + 1f; }
-                case Ease.InOutBack:
-                {
-                    float s = S * 1.525f, u = t * 2f;
-                    if (u < 1f) return 0.5f * (u * u * ((s + 1f) * u - s));
-                    u -= 2f; return 0.5f * (u * u * ((s + 1f) * u + s) + 2f);
-                }
                 default: return t * (2f - t); // OutQuad (DOTween's default ease)
             }
         }

@@ -6,11 +6,7 @@ using UnityEngine;
 
 namespace Holoville.HOTween
 {
-    public enum EaseType
-    {
-        Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuad, EaseOutQuad, EaseInOutQuad, EaseInCubic, EaseOutCubic,
-        EaseInOutCubic, EaseInExpo, EaseOutExpo, EaseInOutExpo, EaseInBack, EaseOutBack, EaseInOutBack
-    }
+    public enum EaseType { Linear, EaseOutSine, EaseOutQuad, EaseOutExpo }
 
     public static class TweenDelegate
     {

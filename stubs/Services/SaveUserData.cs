@@ -1,5 +1,4 @@
 // Plain stand-in for the user-data server (logs what it would send; no network).
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UnityUserData
@@ -16,14 +15,8 @@ public class UnityUserData
 
 public static class SaveUserData
 {
-    // Host-side: everything sent, in order.
-    public static readonly List<UnityUserData> Sent = new List<UnityUserData>();
-
-    static SaveUserData() { Host.OnReset += () => Sent.Clear(); }
-
     public static void SendToServer(UnityUserData data)
     {
-        Sent.Add(data);
         Debug.Log("SaveUserData: would send uid=" + data.uid + " pushToken=" + data.pushToken);
     }
 }

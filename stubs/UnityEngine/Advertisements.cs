@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public enum DebugLevel { None = 0, Error = 1, Warning = 2, Info = 4, Debug = 8 }
+        public enum DebugLevel { None = 0 }
         public static DebugLevel debugLevel { get; set; }
         public static bool isSupported => true;
         public static bool isInitialized { get; private set; }

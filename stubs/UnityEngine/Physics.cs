@@ -9,12 +9,10 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float mass = 1f;
         public bool isKinematic;
-        public bool useGravity = true;
 
         static Vector3 Change(Vector3 f, ForceMode mode, float mass) => mode switch
         {
             ForceMode.Force => f / mass * Time.deltaTime,
-            ForceMode.Acceleration => f * Time.deltaTime,
             ForceMode.Impulse => f / mass,
             _ => f
         };
@@ -39,7 +37,6 @@ namespace UnityEngine
         public bool isTrigger;
     }
 
-    public class BoxCollider : Collider { }
 
     public struct ContactPoint
     {

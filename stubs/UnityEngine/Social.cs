@@ -1,15 +1,11 @@
-// Stand-in for Unity's Social API: no platform; sign-in answers a host-chosen result, user look-ups answer profiles named by their ids, and UI requests are only counted.
+// Stand-in for Unity's Social API: no platform; sign-in answers a host-chosen result, user look-ups answer one profile per id, and UI requests are only counted.
 using System;
 using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-    }
+    public interface IUserProfile { }
 
     public interface ILocalUser : IUserProfile
     {
@@ -17,16 +13,10 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
     }
 
-    public class UserProfile : IUserProfile
-    {
-        public UserProfile(string id, string userName) { this.id = id; this.userName = userName; }
-        public string userName { get; set; }
-        public string id { get; set; }
-    }
+    public class UserProfile : IUserProfile { }
 
     public class LocalUser : UserProfile, ILocalUser
     {
-        public LocalUser() : base("0", "") { }
         // Host-side settable.
         public bool authenticated { get; set; }
         public void Authenticate(Action<bool> callback)
@@ -50,7 +40,7 @@ namespace UnityEngine
 
         public static ILocalUser localUser => user;
         public static void LoadUsers(string[] userIds, Action<IUserProfile[]> callback) =>
-            callback?.Invoke(userIds.Select(i => (IUserProfile)new UserProfile(i, i)).ToArray());
+            callback?.Invoke(userIds.Select(i => (IUserProfile)new UserProfile()).ToArray());
         public static void ShowAchievementsUI() => AchievementsUIShown++;
         public static void ShowLeaderboardUI() => LeaderboardUIShown++;
     }

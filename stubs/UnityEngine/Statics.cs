@@ -214,12 +214,11 @@ namespace UnityEngine
 	// [Serializable] class/struct, engine struct, array or List<T> types; engine Object references are not written.
 	public static class JsonUtility
 	{
-		public static string ToJson(object obj) => ToJson(obj, false);
-		public static string ToJson(object obj, bool prettyPrint)
+		public static string ToJson(object obj)
 		{
 			if (obj == null) return "";
 			var sb = new StringBuilder();
-			WriteObject(sb, obj, prettyPrint ? 0 : -1, 0);
+			WriteObject(sb, obj, 0);
 			return sb.ToString();
 		}
 		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
@@ -254,9 +253,7 @@ namespace UnityEngine
 		}
 		static Type Element(Type t) => t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 
-		static void Indent(StringBuilder sb, int indent) { if (indent >= 0) sb.Append('\n').Append(' ', indent * 4); }
-
-		static void WriteObject(StringBuilder sb, object obj, int indent, int depth)
+		static void WriteObject(StringBuilder sb, object obj, int depth)
 		{
 			sb.Append('{');
 			bool first = true;
@@ -264,16 +261,14 @@ namespace UnityEngine
 			{
 				if (!first) sb.Append(',');
 				first = false;
-				Indent(sb, indent < 0 ? -1 : indent + 1);
 				Quote(sb, f.Name);
-				sb.Append(indent < 0 ? ":" : ": ");
-				WriteValue(sb, f.GetValue(obj), f.FieldType, indent < 0 ? -1 : indent + 1, depth);
+				sb.Append(':');
+				WriteValue(sb, f.GetValue(obj), f.FieldType, depth);
 			}
-			if (!first) Indent(sb, indent);
 			sb.Append('}');
 		}
 
-		static void WriteValue(StringBuilder sb, object v, Type t, int indent, int depth)
+		static void WriteValue(StringBuilder sb, object v, Type t, int depth)
 		{
 			var inv = CultureInfo.InvariantCulture;
 			if (t == typeof(string)) Quote(sb, (string)v ?? "");
@@ -291,14 +286,12 @@ namespace UnityEngine
 					foreach (var x in (IEnumerable)v)
 					{
 						if (i++ > 0) sb.Append(',');
-						Indent(sb, indent < 0 ? -1 : indent + 1);
-						WriteValue(sb, x, e, indent < 0 ? -1 : indent + 1, depth);
+						WriteValue(sb, x, e, depth);
 					}
-				if (i > 0) Indent(sb, indent);
 				sb.Append(']');
 			}
 			else if (depth > 10) sb.Append("{}");
-			else WriteObject(sb, v ?? Create(t), indent, depth + 1);
+			else WriteObject(sb, v ?? Create(t), depth + 1);
 		}
 
 		static void Quote(StringBuilder sb, string s)

@@ -59,8 +59,6 @@ namespace UnityEngine
 		}
 
 		public Transform root => par == null ? this : par.root;
-		public int childCount => kids.Count;
-		public Transform GetChild(int index) => kids[index];
 		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
 		public Vector3 TransformPoint(Vector3 p)

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI (uGUI) components: they hold values; Graphic.CrossFadeAlpha fades the color's alpha over time; Button and Slider fire their events. Nothing is drawn.
+// Stand-in for Unity UI (uGUI) components: they hold values; Graphic.CrossFadeAlpha fades the color's alpha over time; Slider fires onValueChanged. Nothing is drawn.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -35,7 +35,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public bool fillClockwise = true;
         float _fill = 1f;
@@ -49,16 +48,12 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable = true;
-        public bool IsInteractable() => interactable;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-        // A click invokes onClick when the button is active and interactable.
-        public virtual void OnPointerClick(PointerEventData eventData) { if (IsActive() && IsInteractable()) onClick.Invoke(); }
     }
 
     public class Slider : Selectable

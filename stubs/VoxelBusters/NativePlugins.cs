@@ -1,5 +1,5 @@
 // Stand-in for VoxelBusters Native Plugins (only the share result type; no native sharing).
 namespace VoxelBusters.NativePlugins
 {
-    public enum eShareResult { CLOSED, OPENED }
+    public enum eShareResult { }
 }
