@@ -27,11 +27,11 @@ public class TwoButtonWindow : Window
 
 	public void OnOk()
 	{
-		if (onOk != null) onOk();
+		onOk.CallCallback();
 	}
 
 	public void OnCancel()
 	{
-		if (onCancel != null) onCancel();
+		onCancel.CallCallback();
 	}
 }

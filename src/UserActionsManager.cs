@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 // The tasks of the player's current level, one per UserActionCategory; level N asks N of each.
 // Progress is saved in PlayerPrefs.
@@ -9,10 +8,12 @@ public class UserActionsManager
 	public const string PrefsKey = "userActions";
 
 	[Serializable]
-	class State
+	class State : SaveableClass
 	{
 		public int level;
 		public List<UserAction> actions = new List<UserAction>();
+
+		public override string keyToSave { get { return PrefsKey; } }
 	}
 
 	static UserActionsManager instance;
@@ -30,8 +31,7 @@ public class UserActionsManager
 
 	UserActionsManager()
 	{
-		var json = PlayerPrefs.GetString(PrefsKey, string.Empty);
-		state = string.IsNullOrEmpty(json) ? new State() : JsonUtility.FromJson<State>(json);
+		state = SaveableClass.Load<State>();
 		Reset();
 	}
 
@@ -43,7 +43,7 @@ public class UserActionsManager
 			if (action.category == category)
 				action.progress += amount;
 		}
-		Save();
+		state.MarkAsChanged();
 	}
 
 	// Sets the tasks of the current level when the saved ones belong to another level (after a
@@ -58,12 +58,6 @@ public class UserActionsManager
 		state.actions.Clear();
 		foreach (var category in categories)
 			state.actions.Add(new UserAction { category = category, target = level });
-		Save();
-	}
-
-	void Save()
-	{
-		PlayerPrefs.SetString(PrefsKey, JsonUtility.ToJson(state));
-		PlayerPrefs.Save();
+		state.MarkAsChanged();
 	}
 }

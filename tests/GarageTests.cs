@@ -98,7 +98,7 @@ public class GarageTests : HostTest
 		owned.Slots[(int)BuyableItemType.Vynil] = "flames";
 		list.ShowCars();
 		Assert.Equal("CAR_1", Entry(1).brandName.text);
-		Host.Send(Entry(1).gameObject, "OnClick");
+		Click(Entry(1));
 		var gc = GarageCarController.Instance;
 		Assert.Same(car1.CarBuyableItem, gc.Car);
 		Assert.Equal(new[] { "Fuel", "Health", "Bonus" }, Texts(panel.captions));
@@ -106,7 +106,7 @@ public class GarageTests : HostTest
 		Assert.Equal("100", panel.price.text);
 
 		// The owned car comes with its fitted parts.
-		Host.Send(Entry(0).gameObject, "OnClick");
+		Click(Entry(0));
 		var res = gc.CarResources;
 		Assert.Same(owned, gc.Car);
 		Assert.Equal(Color.red, res.body.material.color);
@@ -117,7 +117,7 @@ public class GarageTests : HostTest
 		list.ShowDisks();
 		Assert.Empty(list.mButtons);
 		list.ShowColors();
-		Host.Send(Entry(1).gameObject, "OnClick");
+		Click(Entry(1));
 		Assert.Equal("BLUE", panel.label.text);
 		Assert.Equal(new[] { "+10%" }, Texts(panel.values));
 		Assert.Equal(Color.red, res.body.material.color);
@@ -151,7 +151,7 @@ public class GarageTests : HostTest
 	public void BuyingChargesTheBalanceMarksTheItemAndAnswersLevelAndFit()
 	{
 		Shop(150, 3);
-		Host.RegisterPrefab("Windows/NotEnoughMoney", Host.Prefab("NotEnoughMoney").AddComponent<Window>().gameObject);
+		WindowPrefab(WindowType.NotEnoughMoney);
 		var p = DataModel.PlayerInfo;
 		var price = car1.BuyableItem.price;
 		Assert.True(price.CanBuy());
@@ -277,9 +277,9 @@ public class GarageTests : HostTest
 		Check(2, 2, false);
 		FingerGestures.Pinch(new Vector2(100, 0), new Vector2(150, 0), new Vector2(0, 0), new Vector2(300, 0));
 		Check(360, 200, true);
-		Host.Send(toggle.gameObject, "OnClick");
+		Click(toggle);
 		Check(2, 2, false);
-		Host.Send(toggle.gameObject, "OnClick");
+		Click(toggle);
 		Check(360, 200, true);
 
 		// With nothing open, back leaves the garage.

@@ -44,6 +44,18 @@ public abstract class HostTest
 		}
 	}
 
+	/// A UI button's click: the OnClick message its onClick event is wired to in the scene.
+	protected static void Click(Component c) => Host.Send(c.gameObject, "OnClick");
+
+	/// A blank window prefab, the one Windows.Show(type) opens.
+	public static GameObject WindowPrefab(WindowType type)
+	{
+		var prefab = Host.Prefab(type.ToString());
+		prefab.AddComponent<Window>();
+		Host.RegisterPrefab("Windows/" + type, prefab);
+		return prefab;
+	}
+
 	/// A new active object with the given component, as a scene file would hold it.
 	public static T Make<T>(string name = null, Transform parent = null) where T : Component
 	{

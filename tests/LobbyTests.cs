@@ -84,7 +84,7 @@ public class LobbyTests : HostTest, IDisposable
 		Host.Scenes["Lobby"] = Lobby;
 		Host.Scenes["Race"] = () => { };
 		Prefab<TwoButtonWindow>(); Prefab<OneButtonWindow>();
-		Host.RegisterPrefab("Windows/Booster", Host.Prefab("Booster").AddComponent<Window>().gameObject);
+		WindowPrefab(WindowType.Booster);
 		Host.LoadNow("Lobby");
 		Host.Frame();
 	}

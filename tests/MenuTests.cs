@@ -12,8 +12,6 @@ using Appodeal = AppodealAds.Unity.Api.Appodeal;
 public class MenuTests : HostTest
 {
 	static void Config(string text) => Host.RegisterPrefab("WellalorConfig", new TextAsset(text));
-	static Window Prefab(WindowType t) { var w = Host.Prefab(t.ToString()).AddComponent<Window>(); Host.RegisterPrefab("Windows/" + t, w.gameObject); return w; }
-	static void Click(Component c) => Host.Send(c.gameObject, "OnClick");
 	static List<object> Shown() => WellalorAnalytics.Sent.Where(e => e.Name == "Showed video").Select(e => e.Data["type"]).ToList();
 	static void Ads(string config)
 	{
@@ -104,8 +102,8 @@ public class MenuTests : HostTest
 	[Fact]
 	public void WindowsOpenAndCloseInStackOrderWithButtonsAndEscape()
 	{
-		Prefab(WindowType.Exit).gameObject.AddComponent<HideWindowOnClick>();
-		Prefab(WindowType.Ok);
+		WindowPrefab(WindowType.Exit).AddComponent<HideWindowOnClick>();
+		WindowPrefab(WindowType.Ok);
 		var open = Make<ShowWindowOnClick>();
 		open.windowType = WindowType.Ok;
 		Make<MainMenuBackButton>();
@@ -254,8 +252,8 @@ public class MenuTests : HostTest
 	[Fact]
 	public void ScreenshotOpensShareWindowWithScaledImage()
 	{
-		var window = Prefab(WindowType.ScreenshotShareWindow);
-		var ui = window.gameObject.AddComponent<SaveScreenshotUI>();
+		var window = WindowPrefab(WindowType.ScreenshotShareWindow);
+		var ui = window.AddComponent<SaveScreenshotUI>();
 		var image = new GameObject("Image");
 		image.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 50);
 		image.transform.parent = window.transform;

@@ -14,9 +14,7 @@ public class RaceEndTests : HostTest
 	static MissionData Mission(float time = 60, float km = 50) => new MissionData { index = 4, raceMap = RaceMap.City, distanceKm = km, timeLeftSec = time, Prize = 300 };
 	static Window Top => Windows.GetLastWindow();
 	static string Name(Window w) => w == null ? null : w.name.Replace("(Clone)", "");
-	static GameObject Window(WindowType type) { var p = Host.Prefab(type.ToString()); p.AddComponent<Window>(); Host.RegisterPrefab("Windows/" + type, p); return p; }
 	static T Child<T>(GameObject p, string name = null) where T : Component => RaceScene.Add<T>(name, p.transform);
-	static void Click(Component c) => Host.Send(c.gameObject, "OnClick");
 
 	// The race scene (a mission: its start button's data) with the windows the scene's prefabs hold: revive (a gold and a video
 	// countdown button, the give-up button), finish (its bar ends in the level check), pause,
@@ -25,14 +23,14 @@ public class RaceEndTests : HostTest
 	{
 		StartTests.SavedPlayer(gold, 0, bullets);
 		DataModel.Init();
-		var revive = Window(WindowType.Revive);
+		var revive = WindowPrefab(WindowType.Revive);
 		foreach (var reason in new[] { ReviveReason.Gold, ReviveReason.Video })
 		{
 			var b = Child<reviveButtonTime>(revive, reason.ToString());
 			(b.reason, b.slider, b.onComplete) = (reason, b.gameObject.AddComponent<Image>(), new UnityEvent());
 		}
 		Child<FinishGameButton>(revive);
-		var finish = Window(WindowType.FinishGame);
+		var finish = WindowPrefab(WindowType.FinishGame);
 		var f = finish.AddComponent<FinishWindowManager>();
 		foreach (var field in typeof(FinishWindowManager).GetFields())
 		{
@@ -45,8 +43,8 @@ public class RaceEndTests : HostTest
 		f.onProgressBarFinish.AddListener(finish.AddComponent<CheckLevelUpOnFinish>().Check);
 		f.startConditionalTutorial = Child<StartConditionalTutorial>(finish);
 		f.startConditionalTutorial.steps = new List<GameObject> { Child<Transform>(finish, "step1").gameObject };
-		Window(WindowType.PauseGame).AddComponent<Unpause>();
-		Window(WindowType.NotEnoughMoney);
+		WindowPrefab(WindowType.PauseGame).AddComponent<Unpause>();
+		WindowPrefab(WindowType.NotEnoughMoney);
 		var s = RaceScene.Build(mission);
 		RaceScene.Add<VideoManager>();
 		Host.Frame();

@@ -27,7 +27,7 @@ public class RaceScene
 		Host.Scenes["Loading"] = () => Add<LoadingScreen>();
 		Host.Scenes[scene] = () => Last = new RaceScene().Make();
 		foreach (var w in new[] { WindowType.Booster, WindowType.Revive, WindowType.FinishGame, WindowType.PauseGame })
-			if (!(Resources.Load("Windows/" + w) is GameObject)) { var p = Host.Prefab(w.ToString()); p.AddComponent<Window>(); Host.RegisterPrefab("Windows/" + w, p); }
+			if (!(Resources.Load("Windows/" + w) is GameObject)) HostTest.WindowPrefab(w);
 		if (GarageManager.Instance != null) return;
 		var car = Host.Prefab(Inventory.StartingCarId);
 		car.layer = LayerMask.NameToLayer("Car");

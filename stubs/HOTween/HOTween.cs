@@ -65,13 +65,11 @@ namespace Holoville.HOTween
 
         public void Kill() { active = false; }
 
-        static float F(float a, float b, float t) => a + (b - a) * t;
-
         static object Lerp(Type type, object a, object b, float t)
         {
-            if (type == typeof(float)) return F((float)a, (float)b, t);
-            if (type == typeof(Vector3)) { Vector3 x = (Vector3)a, y = (Vector3)b; return new Vector3(F(x.x, y.x, t), F(x.y, y.y, t), F(x.z, y.z, t)); }
-            if (type == typeof(Color)) { Color x = (Color)a, y = (Color)b; return new Color(F(x.r, y.r, t), F(x.g, y.g, t), F(x.b, y.b, t), F(x.a, y.a, t)); }
+            if (type == typeof(float)) return DG.Tweening.TweenManager.F((float)a, (float)b, t);
+            if (type == typeof(Vector3)) return DG.Tweening.TweenManager.V3((Vector3)a, (Vector3)b, t);
+            if (type == typeof(Color)) return DG.Tweening.TweenManager.C((Color)a, (Color)b, t);
             if (type == typeof(Quaternion)) return Quaternion.Slerp((Quaternion)a, (Quaternion)b, t);
             throw new NotSupportedException("HOTween stand-in cannot tween " + type.Name);
         }

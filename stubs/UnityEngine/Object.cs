@@ -76,7 +76,7 @@ namespace UnityEngine
 				map[s] = d; map[s.transform] = d.transform;
 				pairs.Add((s, d));
 				foreach (var c in s.comps)
-					if (!(c is Transform)) { var dc = NewComponent(c.GetType()); d.Attach(dc); map[c] = dc; }
+					if (!(c is Transform)) { var dc = (Component)New(c.GetType()); d.Attach(dc); map[c] = dc; }
 				foreach (Transform ch in s.transform) Shell(ch.gameObject, d.transform);
 				return d;
 			}
@@ -90,10 +90,11 @@ namespace UnityEngine
 			return map[original];
 		}
 
-		static Component NewComponent(Type t)
+		// A new instance of t, by its parameterless constructor where it has one.
+		internal static object New(Type t)
 		{
-			try { return (Component)Activator.CreateInstance(t, true); }
-			catch (MissingMethodException) { return (Component)RuntimeHelpers.GetUninitializedObject(t); }
+			try { return Activator.CreateInstance(t, true); }
+			catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
 		}
 
 		static readonly HashSet<Type> coreTypes = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
@@ -144,8 +145,7 @@ namespace UnityEngine
 				return nl;
 			}
 			if (!Serializable(t)) return v;
-			object n;
-			try { n = Activator.CreateInstance(t, true); } catch (MissingMethodException) { n = RuntimeHelpers.GetUninitializedObject(t); }
+			var n = New(t);
 			CopyFields(v, n, map, depth + 1);
 			return n;
 		}

@@ -291,7 +291,7 @@ namespace UnityEngine
 				sb.Append(']');
 			}
 			else if (depth > 10) sb.Append("{}");
-			else WriteObject(sb, v ?? Create(t), depth + 1);
+			else WriteObject(sb, v ?? Object.New(t), depth + 1);
 		}
 
 		static void Quote(StringBuilder sb, string s)
@@ -310,12 +310,6 @@ namespace UnityEngine
 						break;
 				}
 			sb.Append('"');
-		}
-
-		static object Create(Type t)
-		{
-			try { return Activator.CreateInstance(t, true); }
-			catch (MissingMethodException) { return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
 		}
 
 		static void Fill(object obj, Dictionary<string, object> d)
@@ -355,7 +349,7 @@ namespace UnityEngine
 					return nl;
 				case Dictionary<string, object> d:
 					if (t.IsPrimitive || t == typeof(string) || Element(t) != null) return existing;
-					var o = existing ?? Create(t);
+					var o = existing ?? Object.New(t);
 					Fill(o, d);
 					return o;
 			}
