@@ -139,7 +139,12 @@ public class CarBuyableItem : BuyableItem, ICloneable
     {
         get
         {
-            return this.ItemBonus;
+            if (this.carBonus < 0f)
+            {
+                this.CountBonus();
+            }
+            // In percent: a car at 1.1 with a part at 1.1 gives 20.
+            return Mathf.RoundToInt((this.carBonus - 1f) * 100f);
         }
     }
 

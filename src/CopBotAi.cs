@@ -65,6 +65,8 @@ public class CopBotAi : MonoBehaviourExt {
 	public System.Action CopDeath;
 
 	public void AddDamage(float damage) {
+		// A cop already at zero runs its death sequence once; later hits are ignored.
+		if (health <= 0f) return;
 		Health -= damage;
 	}
 	

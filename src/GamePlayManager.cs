@@ -134,9 +134,8 @@ public class GamePlayManager : MonoBehaviour {
 	
 	void OnDisable()
 	{
-		// currentRace is only set if Awake ran all the way, so an early return there leaves it
-		// null here.
-		if (currentRace.RaceTimer != null)
+		// currentRace is only set if Awake ran all the way.
+		if (currentRace != null && currentRace.RaceTimer != null)
 		{
 			currentRace.RaceTimer.timeOut -= OnTimeOut;
 		}
@@ -144,6 +143,8 @@ public class GamePlayManager : MonoBehaviour {
 
     void Start()
     {
+		// Awake skipped the setup when the data model was not ready.
+		if (currentRace == null) return;
 		tileLoader = InstancePool.Get<RoadTileLoader>();
         RepairCar();
         DisablePlayerLights();

@@ -57,6 +57,7 @@ public class GunnerLogic : MonoBehaviour
     {
         aim = true;
         aimTarget = copTransform;
+        if (copAtAim != null) copAtAim.CopDeath -= AimCopDeath;
         copAtAim = copTransform.GetComponent<CopBotAi>();
         copAtAim.CopDeath += AimCopDeath;
 
@@ -64,6 +65,11 @@ public class GunnerLogic : MonoBehaviour
 
         // The tween on dummy works only as a 2 s timer before fire begins.
         DOTween.To(() => dummy, x => dummy = x, 1f, 2f).OnComplete(StartShooting);
+    }
+
+    void OnDestroy()
+    {
+        if (copAtAim != null) copAtAim.CopDeath -= AimCopDeath;
     }
 
     public void Dextract()
@@ -107,7 +113,7 @@ public class GunnerLogic : MonoBehaviour
         if (copAtAim == null || (copAtAim!= null && copAtAim.Health <= 0))
         {
             animator.SetBool("Fire", false);
-            animator.SetFloat("TargetPosX", transform.position.x);
+            animator.SetFloat("TargetPosX", 0f);
             animator.SetFloat("TargetPosY", transform.position.z + 1000);
             return;
         }

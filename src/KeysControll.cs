@@ -74,16 +74,16 @@ public class KeysControll : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.LeftArrow))
+        // Letting go of one arrow while the other is held turns toward the held one.
+        if (Input.GetKeyDown(KeyCode.LeftArrow) || (Input.GetKeyUp(KeyCode.RightArrow) && Input.GetKey(KeyCode.LeftArrow)))
         {
             this.TurnLeft();
         }
-        if (Input.GetKeyDown(KeyCode.RightArrow))
+        if (Input.GetKeyDown(KeyCode.RightArrow) || (Input.GetKeyUp(KeyCode.LeftArrow) && Input.GetKey(KeyCode.RightArrow)))
         {
             this.TurnRight();
         }
-        // Release only when the other arrow is not held, so letting go of one key keeps the
-        // other's turn.
+        // Release only when the other arrow is not held.
         if ((Input.GetKeyUp(KeyCode.LeftArrow) && !Input.GetKey(KeyCode.RightArrow)) || (Input.GetKeyUp(KeyCode.RightArrow) && !Input.GetKey(KeyCode.LeftArrow)))
         {
             this.Release();
@@ -92,7 +92,7 @@ public class KeysControll : MonoBehaviour
         {
             PlayerControl.SendInputSteer(this.newTranslation);
         }
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKey(KeyCode.Space) && PlayerControl.instance != null)
         {
             // Sends full brake on every frame Space is held.
             PlayerControl.SendInputBrakes(PlayerControl.instance.control.brakeMax);

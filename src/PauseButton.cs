@@ -18,11 +18,11 @@ public class PauseButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Losing focus calls Do, which toggles, so a race that is already paused becomes unpaused.
+	/// Losing focus pauses a race that is not paused already; it never unpauses.
 	/// </summary>
 	private void OnApplicationFocus(bool val)
 	{
-		if (!val)
+		if (!val && DataModel.RaceManager.CurrentRace.Status != RaceState.Paused)
 		{
 			this.Do();
 		}

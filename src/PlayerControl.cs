@@ -57,6 +57,11 @@ public class PlayerControl : MonoBehaviourExt {
 		borderLayer = LayerMask.NameToLayer("MobLayer");
 	}
 
+	void OnDestroy() {
+		Destroy(steerTarget_helper.gameObject);
+		Destroy(softTrackDirection.gameObject);
+	}
+
 	public void GoGoGo() {
 		isActive = true;
 	}

@@ -108,10 +108,8 @@ public class PlayerInfo : SaveableClass {
         }
         set {
             var delta = value - gold;
-            // The check uses the stored value before this write, not the new one. A set that
-            // pushes gold past 10000000 is stored, and the next set replaces gold with 0..299
-            // instead of the requested value.
-            if (gold >= 10000000)
+            // A requested value at or above 10000000 is not stored; gold becomes 0..299 instead.
+            if (value >= 10000000)
             {
                 isCheater = true;
                 GameAnalyticsEvents.ReportCheater();
@@ -121,8 +119,8 @@ public class PlayerInfo : SaveableClass {
 	        {
 		        gold = value;
 	        }
-            // delta is the requested change, reported even when gold was replaced: from 10000000,
-            // setting 10000500 reports 500.
+            // delta is the requested change, reported even when gold was replaced: from 1000,
+            // setting 10000500 reports 9999500.
             InvokeMoneyChanged(delta);
         }
     }
@@ -138,7 +136,7 @@ public class PlayerInfo : SaveableClass {
             var delta = value - premium;
             // Same rule as Gold, at 10000. The int Random.Range excludes its upper bound, so
             // premium becomes 0.
-            if (premium >=10000)
+            if (value >=10000)
             {
                 isCheater = true;
                 GameAnalyticsEvents.ReportCheater();
@@ -179,7 +177,7 @@ public class PlayerInfo : SaveableClass {
         set {
             var delta = value - bullets;
             // Same rule as Gold, at 50000, replacing bullets with 0..29.
-            if (bullets >= 50000)
+            if (value >= 50000)
             {
                 isCheater = true;
                 GameAnalyticsEvents.ReportCheater();
@@ -284,12 +282,11 @@ public class PlayerInfo : SaveableClass {
         set {
             isCheater = value;
 
-            // Any assignment, false included, replaces gold and premium; premium can become -5..9.
-            Gold = UnityEngine.Random.Range(0, 300);
-            Premium = UnityEngine.Random.Range(-5, 10);
-
+            // Only setting the flag replaces gold and premium.
             if (isCheater)
             {
+                Gold = UnityEngine.Random.Range(0, 300);
+                Premium = UnityEngine.Random.Range(0, 10);
                 GameAnalyticsEvents.ReportCheater();
             }
         }

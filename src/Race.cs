@@ -87,7 +87,7 @@ public class Race {
             return fuel;
         }
         set {
-            if (!CanBeChanged(fuel, value)) return;
+            if (!CanBeChanged((float)fuel, value)) return;
                 // Clamped to 0..StartingFuel, so a refill never exceeds the boosted tank.
                 fuel = Mathf.Clamp(value, 0, StartingFuel);
                 OnFuelChangedEvent(this);
@@ -155,9 +155,9 @@ public class Race {
     }
 
     public void Abort() {
-        Status = RaceState.Aborted;
         Fuel = 0;
         Health = 0;
+        Status = RaceState.Aborted;
         DataModel.deliveringStuff = 0;
 		if (DataModel.pickDelivery != null) {
 			DataModel.pickDelivery = null;
@@ -165,9 +165,9 @@ public class Race {
     }
 
     public void Finish() {
-        Status = RaceState.Finished;
         Fuel = 0;
         Health = 0;
+        Status = RaceState.Finished;
     }
 
     public void Pause(bool pause) {
@@ -233,7 +233,7 @@ public class Race {
     }
 
     private bool CanBeChanged(object oldObj, object newObj) {
-        return (Status == RaceState.Playing || Status == RaceState.Killed) && oldObj != newObj;
+        return (Status == RaceState.Playing || Status == RaceState.Killed) && !Equals(oldObj, newObj);
     }
 
     private bool CanBeChanged(float value) {
@@ -300,7 +300,7 @@ public class Race {
 
     public float Health { get { return health; }
         set {
-            if (!CanBeChanged(health, value))
+            if (!CanBeChanged((float)health, value))
                 return;
             health = Mathf.Clamp(value, 0, StartingHealth);
             HealthChangedEvent.CallCallback(this);

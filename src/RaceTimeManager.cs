@@ -21,7 +21,7 @@ public class RaceTimeManager : MonoBehaviour
     }
 
     public void OnDisable() {
-        if (DataModel.RaceManager.CurrentRace.RaceTimer == null)
+        if (DataModel.RaceManager == null || DataModel.RaceManager.CurrentRace == null || DataModel.RaceManager.CurrentRace.RaceTimer == null)
             return;
 
         DataModel.RaceManager.CurrentRace.RaceTimer.KillTimer();

@@ -211,6 +211,10 @@ public class GarageTests : HostTest
 		Assert.Equal(125f, car.Health);
 		car.ResetStats();
 		Assert.Equal(150f, car.Health);
+		car.itemBonus = 1.1f;
+		car.Slots[(int)BuyableItemType.Color] = "blue";
+		car.ResetStats();
+		Assert.Equal(20f, car.CarBonus);	// percent: the car's own 10 and the paint's 10
 		Assert.True(car.CarContains(car0.BuyableItem) && car.CarContains(rim.BuyableItem));
 		Assert.False(car.CarContains(car1.BuyableItem) || car.CarContains(flames.BuyableItem) || car.CarContains(red.BuyableItem));
 

@@ -178,6 +178,7 @@ public class RaceEndTests : HostTest
 		Assert.InRange(shots, 50, 100);
 		Assert.Equal(150 - shots, (int)DataModel.PlayerInfo.Bullets);
 		Assert.True(g.animator.GetBool("Reload"));
+		c.AddDamage(3);	// a hit on the wreck
 		Assert.Equal((1, false, true), ((int)s.Race.copKills, c.lightsFX.activeSelf, c.explosionFX.activeSelf));
 		Host.Run(1.9f);
 		Assert.True(c != null && s.Cops.full.gameObject.activeSelf);
@@ -305,6 +306,8 @@ public class RaceEndTests : HostTest
 		Host.Send(pause.gameObject, "OnApplicationFocus", false);
 		Paused(true);
 		Host.Send(pause.gameObject, "OnApplicationFocus", true);
+		Paused(true);
+		Host.Send(pause.gameObject, "OnApplicationFocus", false);
 		Paused(true);
 		pause.Do();
 		Paused(false);

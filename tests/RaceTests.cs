@@ -1,3 +1,4 @@
+using TMPro;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -68,6 +69,16 @@ public class RaceTests : HostTest
 		Assert.Equal((null, -1f, -1, RaceMap.Desert), (race.RaceTimer, race.raceDistance, race.raceNum, LevelToLoadProvider.map));
 		Assert.False(RaceScene.Last.Timer.ui.transform.parent.gameObject.activeSelf);
 		Assert.Empty(Host.Exceptions);
+
+		// No race at all: the timer hides the panel that holds it.
+		Restart();
+		DataModel.Init();
+		var panel = Make<RectTransform>("panel").transform;
+		var timer = Make<RaceTimeManager>(null, panel);
+		(timer.ui, timer.distance) = (Make<TextMeshProUGUI>(null, panel), Make<TextMeshProUGUI>(null, panel));
+		Host.Frame();
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
@@ -129,6 +140,12 @@ public class RaceTests : HostTest
 		Input.PressKey(KeyCode.RightArrow);
 		Host.Run(1);
 		Assert.True(s.Car.steerInput > 0.2f && s.Player.transform.eulerAngles.y > 5f);
+		Input.PressKey(KeyCode.LeftArrow);
+		Host.Run(0.5f);
+		var left = s.Keys.newTranslation;
+		Input.ReleaseKey(KeyCode.LeftArrow);	// right still held: steering turns back right
+		Host.Run(0.5f);
+		Assert.True(s.Keys.newTranslation > left);
 		Input.ReleaseKey(KeyCode.RightArrow);
 		Host.Run(10);	// back along the track
 		Assert.InRange(Mathf.DeltaAngle(0, s.Player.transform.eulerAngles.y), -2f, 2f);

@@ -80,16 +80,25 @@ public class StartTests : HostTest
 		Assert.Equal(1f, storage.slider.value, 3);
 		Assert.False(p.IsCheater);
 
-		// Past a cap, the next write replaces the balance and marks a cheater: gold, then premium.
+		// A write at or past a cap is replaced and marks a cheater: gold, premium, then bullets.
+		var cheater = typeof(PlayerInfo).GetField("isCheater", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		p.Gold = 20000000;
-		p.Gold = 10;
 		Assert.True(p.IsCheater);
 		Assert.InRange((int)p.Gold, 0, 299);
-		typeof(PlayerInfo).GetField("isCheater", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(p, false);
+		cheater.SetValue(p, false);
 		p.Premium = 20000;
-		p.Premium = 3;
 		Assert.True(p.IsCheater);
 		Assert.Equal(0, (int)p.Premium);
+		cheater.SetValue(p, false);
+		p.Bullets = 60000;
+		Assert.True(p.IsCheater);
+		Assert.InRange((int)p.Bullets, 0, 29);
+
+		// A fresh player's defaults sit past the caps; writes below them are kept.
+		var fresh = new PlayerInfo();
+		fresh.Gold = 10;
+		fresh.Bullets = 30;
+		Assert.Equal((10, 30, false), ((int)fresh.Gold, (int)fresh.Bullets, fresh.IsCheater));
 		Assert.Equal("0", money.premiumLabel.text);
 	}
 }
