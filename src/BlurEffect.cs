@@ -140,6 +140,8 @@ public class BlurEffect : MonoBehaviour
 			// Captured once and kept until deBlur; later frames reuse the same texture.
 			if(shouldCapture){
 				shouldCapture = false;
+				if(accumulatedTexture!=null)
+					RenderTexture.ReleaseTemporary(accumulatedTexture);
 				accumulatedTexture = BlurOnce (source);
 			}
 			

@@ -8,9 +8,9 @@ public class BulletsObserver : MonoBehaviour {
 	public bool useTweening;
 
 	/// <summary>
-	/// Shows the current count immediately, since the event fires only on later changes.
+	/// Shows the current count on each enable, since the event fires only on later changes.
 	/// </summary>
-	void Start () {
+	void OnEnable () {
 		PlayerInfo pInfo = DataModel.PlayerInfo;
 		pInfo.BulletsChanged += BulletsChanged;
 		countLabel.text = pInfo.Bullets.ToString();

@@ -98,7 +98,7 @@ public class CameraPlainNavigation : InstanceBehaviour, IDragHandler, IPointerCl
 			// Per-frame decay, e.g. smoothing 10 at 60 fps multiplies by about 0.99983.
 			velocityX*= 1f-Time.deltaTime*smoothing/1000f;
 			velocityY*= 1f-Time.deltaTime*smoothing/1000f;
-			if(velocityX.magnitude<0 && velocityY.magnitude<0){
+			if(velocityX.magnitude<0.001f && velocityY.magnitude<0.001f){
 				smooth = false;
 			}
 			SetNewPos(velocityX, velocityY);

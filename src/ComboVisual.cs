@@ -95,6 +95,9 @@ public class ComboVisual : MonoBehaviour
 	/// </summary>
 	void OnDestroy()
 	{
+		var race = DataModel.RaceManager.CurrentRace;
+		if(race != null)
+			race.RaceStatusChanged -= OnRaceComplete;
 		ComboManager.getInstance().OnNMComboAppear -= OnCombo;
 		ComboManager.getInstance().OnNMComboBreak -= OnBreak;
 	}

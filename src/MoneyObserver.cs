@@ -9,9 +9,9 @@ public class MoneyObserver : MonoBehaviour {
 	public bool useTweening;
 
 	/// <summary>
-	/// Labels are set at start, since the events fire only on later changes.
+	/// Labels are set on each enable, since the events fire only on later changes.
 	/// </summary>
-	void Start ()
+	void OnEnable ()
 	{
 		var playerInfo = DataModel.PlayerInfo;
 		playerInfo.MoneyChanged += CashMoneyChanged;

@@ -26,7 +26,7 @@ public class StuffCarObserver : MonoBehaviour {
 		{
 			if (tw != null)
 				tw.Kill();
-			slider.DOValue(val/DataModel.Inventory.CurrentCar.capacity, 1, false);
+			tw = slider.DOValue(val/DataModel.Inventory.CurrentCar.capacity, 1, false);
 		}
 		else
 		{

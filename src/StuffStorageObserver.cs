@@ -33,11 +33,12 @@ public class StuffStorageObserver : MonoBehaviour
 		if (animate) {
 			if (tw != null) tw.Kill(false);
 			// The fill is the ratio of value to capacity, e.g. 45 of 60 gives 0.75.
-			slider.DOValue(val / DataModel.PlayerInfo.stuffStorageCapacity, 1f);
+			tw = slider.DOValue(val / DataModel.PlayerInfo.stuffStorageCapacity, 1f);
 			// Resets the glow to fully opaque so every change restarts the fade from the same
 			// point.
+			if (twImage != null) twImage.Kill(false);
 			glow.color = new Color(1f, 1f, 1f, 1f);
-			glow.DOColor(new Color(1f, 1f, 1f, 0f), .7f);
+			twImage = glow.DOColor(new Color(1f, 1f, 1f, 0f), .7f);
 		} else {
 			slider.value = val / DataModel.PlayerInfo.stuffStorageCapacity;
 		}

@@ -13,7 +13,7 @@ public class UILobbyLabButton : MonoBehaviour {
 	}
 	
 	public void Invest() {
-		if (DataModel.PlayerInfo.Gold < 0) {
+		if (DataModel.PlayerInfo.Gold <= 0) {
 			return;
 		}
 		// Invest is capped by gold, by the step and by remaining lab capacity; e.g. 5000 gold,

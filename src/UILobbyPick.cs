@@ -175,6 +175,13 @@ public class UILobbyPick : MonoBehaviour
         SetPickCash((int)(cashData + retailProfitOurStuff));
     }
 
+    // Saved on disable too, so enabling again replays the time from there and keeps what was
+    // invested or withdrawn.
+    void OnDisable()
+    {
+        OnDestroy();
+    }
+
     public void OnDestroy()
     {
         // This saves on destroy and also on pause, so time spent in the background is credited
@@ -448,9 +455,8 @@ public class UILobbyPick : MonoBehaviour
                 Mathf.Clamp(workActiveSeconds, 0, (int) ((stuffCapacity - stuff) * HOUR / STUFF_COOK_SPEED_HOUR));
         }
 
-        // The hours field appears only above 3600 seconds; up to that it shows minutes and
-        // seconds.
-        if (workActiveSeconds > 3600)
+        // The hours field appears from 3600 seconds; below that it shows minutes and seconds.
+        if (workActiveSeconds >= 3600)
         {
             TimerText.text = "<mspace=2.5em>" + string.Format("{0:0}</mspace>:<mspace=2.5em>{1:00}</mspace>:<mspace=2.5em>{2:00}", 
                 (workActiveSeconds / (3600)),

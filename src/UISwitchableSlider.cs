@@ -11,7 +11,8 @@ public class UISwitchableSlider : Slider
     
     void Start()
     {
-        image = this.gameObject.GetComponent<Image>();
+        if (image == null)
+            image = this.gameObject.GetComponent<Image>();
     }
 
     public void HandleZero()

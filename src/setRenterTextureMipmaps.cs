@@ -24,4 +24,9 @@ public class setRenterTextureMipmaps : MonoBehaviour {
 		cam.targetTexture = m_ReflectionTexture;
 		mat.mainTexture = m_ReflectionTexture;
 	}
+
+	void OnDestroy () {
+		// DontSave keeps the texture past its scene, so it goes with this component.
+		Destroy(m_ReflectionTexture);
+	}
 }

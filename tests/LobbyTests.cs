@@ -231,8 +231,13 @@ public class LobbyTests : HostTest, IDisposable
 	{
 		Boot(100);
 		shop.cash = 1234.5f;
+		Host.LoadNow("Lobby");	// saved and loaded back
+		Host.Frame();
 		shopBtn.Withdraw();
 		Assert.Equal(1334, (int)DataModel.PlayerInfo.Gold);
+		Assert.Equal(0f, shop.cash);
+		shop.gameObject.SetActive(false);	// hidden and shown again: the cash stays withdrawn
+		shop.gameObject.SetActive(true);
 		Assert.Equal(0f, shop.cash);
 		shopBtn.Withdraw();
 		shop.cash = 10;

@@ -79,6 +79,11 @@ public class StartTests : HostTest
 		Assert.Equal("350/350", storage.valueLabel.text);
 		Assert.Equal(1f, storage.slider.value, 3);
 		Assert.False(p.IsCheater);
+		ui.SetActive(false);	// the panel hidden and shown again keeps following
+		ui.SetActive(true);
+		p.Gold += 1;
+		p.Bullets += 1;
+		Assert.Equal(("501", "16"), (money.cashLabel.text, bullets.countLabel.text));
 
 		// A write at or past a cap is replaced and marks a cheater: gold, premium, then bullets.
 		var cheater = typeof(PlayerInfo).GetField("isCheater", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
