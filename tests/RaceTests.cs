@@ -1,5 +1,5 @@
-using TMPro;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;

@@ -94,6 +94,7 @@ public class StartTests : HostTest
 		p.Premium = 20000;
 		Assert.True(p.IsCheater);
 		Assert.Equal(0, (int)p.Premium);
+		Assert.Equal("0", money.premiumLabel.text);
 		cheater.SetValue(p, false);
 		p.Bullets = 60000;
 		Assert.True(p.IsCheater);
@@ -104,6 +105,5 @@ public class StartTests : HostTest
 		fresh.Gold = 10;
 		fresh.Bullets = 30;
 		Assert.Equal((10, 30, false), ((int)fresh.Gold, (int)fresh.Bullets, fresh.IsCheater));
-		Assert.Equal("0", money.premiumLabel.text);
 	}
 }

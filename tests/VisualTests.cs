@@ -90,7 +90,8 @@ public class VisualTests : HostTest
 		Host.Frame();
 		sl.value = 0; sl.HandleZero(); Assert.False(sl.gameObject.activeSelf);
 		sl.value = 0.5f; sl.HandleZero(); Assert.True(sl.gameObject.activeSelf);
-		var fill = (sl = Make<Image>("slider").gameObject.AddComponent<UISwitchableSlider>()).image = Make<Image>("fill", sl.transform);
+		sl = Make<Image>("slider").gameObject.AddComponent<UISwitchableSlider>();
+		var fill = sl.image = Make<Image>("fill", sl.transform);
 		Host.Frame();	// the image set in the inspector stays
 		sl.value = 0; sl.HandleZero(); Assert.True(!fill.gameObject.activeSelf && sl.gameObject.activeSelf);
 
