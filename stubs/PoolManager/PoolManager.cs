@@ -37,7 +37,7 @@ public class SpawnPool : MonoBehaviour
             if (kv.Value == prefab && kv.Key != null && !spawned.Contains(kv.Key)) { inst = kv.Key; break; }
         if (inst == null)
         {
-            inst = ((GameObject)Instantiate(prefab.gameObject)).transform;
+            inst = Instantiate(prefab.gameObject).transform;
             inst.name = prefab.name;
             inst.parent = transform;
             prefabOf[inst] = prefab;
