@@ -100,15 +100,15 @@ public class RaceTests : HostTest
 		Lobby(Mission(), true).StartRace();
 		Host.Frame();	// the race waits in the booster window
 		Assert.Equal(("Lobby", null), (Application.loadedLevelName, DataModel.RaceManager.CurrentRace));
-		var open = Windows.GetLastWindow().gameObject.GetComponentsInChildren<SelectBooster>();
+		var boosters = Windows.GetLastWindow().gameObject.GetComponentsInChildren<SelectBooster>();
 
-		open[0].OnClick();	// the first click ever is free
+		boosters[0].OnClick();	// the first click ever is free
 		Assert.Equal(0, Advertisement.ShowCount);
-		open[1].OnClick();	// a watched video selects
+		boosters[1].OnClick();	// a watched video selects
 		Advertisement.NextResult = ShowResult.Skipped;
-		open[2].OnClick();	// a skipped one does not
+		boosters[2].OnClick();	// a skipped one does not
 		Assert.Equal(2, Advertisement.ShowCount);
-		Assert.Equal(new[] { true, true, false }, open.Select(b => b.State));
+		Assert.Equal(new[] { true, true, false }, boosters.Select(b => b.State));
 
 		Windows.GetLastWindow().GetComponent<SimpleStartRaceButton>().OnClick();
 		Host.Run(0.1f);
@@ -182,11 +182,11 @@ public class RaceTests : HostTest
 	{
 		var s = RaceScene.Build();
 		s.Drive(1);
-		var back = s.Traffic.carList[0];	// oncoming traffic runs at any speed, forward above 40
+		var oncoming = s.Traffic.carList[0];	// oncoming traffic runs at any speed, forward above 40
 		Assert.All(s.Traffic.carList, m => Assert.Equal(-6f, m.transform.position.x, 4));
-		var z = back.transform.position.z;
+		var z = oncoming.transform.position.z;
 		Host.Frame();
-		Assert.True(back.transform.position.z < z);
+		Assert.True(oncoming.transform.position.z < z);
 		for (int i = 0; i < 3000 && s.Race.nearMissCombos == 0; i++) Host.Frame();
 		var ahead = s.Traffic.carList.First(m => m.transform.position.x > 0);
 		Assert.True(s.Pool.IsSpawned(ahead.transform));
