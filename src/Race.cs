@@ -16,9 +16,9 @@ public class Race {
     /// The delegate is copied to a local first, so a handler removed between the null check and the
     /// call cannot cause a null invoke.
     /// </summary>
-    protected virtual void OnFuelChangedEvent(Race obj) {
+    protected virtual void OnFuelChangedEvent(Race race) {
         Action<Race> handler = FuelChangedEvent;
-        if (handler != null) handler(obj);
+        if (handler != null) handler(race);
     }
 
     public event Action<Race> FuelChangedEvent;
@@ -194,10 +194,10 @@ public class Race {
         var canRevive = CanRevive(reason);
         if (canRevive != ReviveStatus.Success) return canRevive;
         if (reason == ReviveReason.Gold) {
-            var param = DataModel.PlayerInfo;
+            var playerInfo = DataModel.PlayerInfo;
             // Only the gold reason is charged. ReviveCost is read before reviveCount drops, so the
             // price matches the one checked.
-            param.Gold -= ReviveCost;
+            playerInfo.Gold -= ReviveCost;
         }
         reviveCount--;
         // Refills run before Status becomes Playing. They pass only if the current status already
@@ -219,10 +219,10 @@ public class Race {
         // Fuel and health boosters are read once here, while points and gold boosters are read
         // whenever used. Starting values are set before Fuel and Health because their setters
         // clamp to them.
-        var startFuel = ((float)car.Fuel * raceCombos.fuelBonus);
+        var startFuel = (car.Fuel * raceCombos.fuelBonus);
         StartingFuel = startFuel;
         Fuel = startFuel;
-        var startHealth = ((float)car.Health * raceCombos.healthBonus);
+        var startHealth = (car.Health * raceCombos.healthBonus);
         StartingHealth = startHealth;
         Health = startHealth;
         reviveCount = 3;

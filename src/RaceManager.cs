@@ -52,23 +52,23 @@ public class RaceManager : SaveableClass {
         return new Race(DataModel.Inventory.CurrentCar);
     }
     public Race PrepareRace(MissionData missionData) {
-        var data = PrepareRace();
+        var race = PrepareRace();
 
         // Without mission data there is no timer, and raceDistance and raceNum stay at -1.
         if (missionData == null) {
-            return data;
+            return race;
         }
 
         var timer = missionData.timeLeftSec;
         var distance = missionData.distanceKm;
         var num = missionData.index;
 
-        data.RaceTimer = new RaceTime(timer);
-        data.raceDistance = distance;
-        data.raceNum = num;
+        race.RaceTimer = new RaceTime(timer);
+        race.raceDistance = distance;
+        race.raceNum = num;
         LevelToLoadProvider.map = missionData.raceMap;
         GameAnalyticsEvents.StartLevel(missionData);
-        return data;
+        return race;
         
     }
 
@@ -118,9 +118,9 @@ public class RaceManager : SaveableClass {
         if (resultStat.UpdateStats(CurrentRace)) {
             MarkAsChanged();
         }
-        var param = DataModel.PlayerInfo;
+        var playerInfo = DataModel.PlayerInfo;
         // Credits the boosted Gold, not pureGold.
-        param.Gold += CurrentRace.Gold;
+        playerInfo.Gold += CurrentRace.Gold;
         
         return CurrentRace;
     }
@@ -136,8 +136,7 @@ public class RaceManager : SaveableClass {
     }
 
     public static string MapForResult(int map) {
-        var m = (RaceMap)map;
-        return MapForResult(m);
+        return MapForResult((RaceMap)map);
     }
 
     public static string MapForResult(RaceMap map) {
