@@ -130,8 +130,8 @@ public class TrafficGenerator: InstanceBehaviour {
 		carList.Add(mob);
 
 		// Above 90 gives a short gap of 20 to 40. Otherwise the gap is 70 to 90.
-		int num = GameSystem.RandomRange(0, 100);
-		if (num > 90) {
+		int roll = GameSystem.RandomRange(0, 100);
+		if (roll > 90) {
 			spawnOffset = GameSystem.RandomRange(20, 40);
 		}
 		else {
@@ -187,7 +187,7 @@ public class TrafficGenerator: InstanceBehaviour {
 
 		// Starts 15 units behind along world forward, at the player's velocity, with a motor peak
 		// one above the player's.
-		currentActiveCop = (CopBotAi)UnityEngine.Object.Instantiate(copPrefab, car.transform.position - Vector3.forward * 15f, Quaternion.identity);
+		currentActiveCop = UnityEngine.Object.Instantiate(copPrefab, car.transform.position - Vector3.forward * 15f, Quaternion.identity);
 		currentActiveCop.transform.parent = pool.transform;
 		currentActiveCop.rigidbody.velocity = car.rigidbody.velocity;
 		currentActiveCop.plCtrtl.control.motorPerformancePeak = car.control.motorPerformancePeak + 1f;
