@@ -31,13 +31,13 @@ public class StartRaceButton : MonoBehaviour {
 			// Restarting reuses the static missionData from the previous start.
 			preparedRace = DataModel.RaceManager.PrepareRace(missionData);
 		} else {
-			var spotter = InstancePool.Get<LobbyMap>();
+			var lobbyMap = InstancePool.Get<LobbyMap>();
 			var lobbyPickManager = InstancePool.Get<UILobbyPickManager>();
 			// A lobby map pick wins over the pick manager. A free-ride pick, or neither, falls
 			// back to Desert with no mission.
-			if (spotter != null)
+			if (lobbyMap != null)
 			{
-				missionData = spotter.currentPick.missionData;
+				missionData = lobbyMap.currentPick.missionData;
 				preparedRace = DataModel.RaceManager.PrepareRace(missionData);
 			}
 			else if (lobbyPickManager != null && !lobbyPickManager.freeridepick)
