@@ -9,14 +9,14 @@ public class RaceTimeManager : MonoBehaviour
     public TextMeshProUGUI distance;
     public AudioSource audioSource;
 
-	bool endTime;
+	bool warningShown;
 
 	public void StartTimer() {
         if (DataModel.RaceManager.CurrentRace.RaceTimer == null)
             return;
 
 		// Re-arms the one-time warning for the new countdown.
-		endTime = false;
+		warningShown = false;
 		DataModel.RaceManager.CurrentRace.RaceTimer.StartTimer();
     }
 
@@ -31,16 +31,16 @@ public class RaceTimeManager : MonoBehaviour
 
         if(DataModel.RaceManager != null && DataModel.RaceManager.CurrentRace != null && DataModel.RaceManager.CurrentRace.RaceTimer != null) {
 
-		    var timer = DataModel.RaceManager.CurrentRace.RaceTimer.secondsLeft;
-			// endTime latches, so the colour and sound fire once when nine seconds or fewer
+		    var secondsLeft = DataModel.RaceManager.CurrentRace.RaceTimer.secondsLeft;
+			// warningShown latches, so the colour and sound fire once when nine seconds or fewer
 			// remain.
-			if (timer <= 9 && !endTime) {
-				endTime = true;
+			if (secondsLeft <= 9 && !warningShown) {
+				warningShown = true;
 				ui.color = Color.red;
 
 				audioSource.Play();
 			}
-	        ui.text = timer.FormatMinuteTime();
+	        ui.text = secondsLeft.FormatMinuteTime();
 
             // Distance still to go; it turns negative once the race passes raceDistance.
             var dist = DataModel.RaceManager.CurrentRace.raceDistance - (float) DataModel.RaceManager.CurrentRace.Distance;
