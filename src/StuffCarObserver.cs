@@ -19,18 +19,18 @@ public class StuffCarObserver : MonoBehaviour {
 	/// The slider shows load as a fraction of the current car's capacity, e.g. 30 of 120 gives
 	/// 0.25.
 	/// </summary>
-	public void StorageChangedHandler(float val, bool animate = true)
+	public void StorageChangedHandler(float amount, bool animate = true)
 	{
-		valueLabel.text = (int)val + "/" + DataModel.Inventory.CurrentCar.capacity;
+		valueLabel.text = (int)amount + "/" + DataModel.Inventory.CurrentCar.capacity;
 		if (animate)
 		{
 			if (tw != null)
 				tw.Kill();
-			tw = slider.DOValue(val/DataModel.Inventory.CurrentCar.capacity, 1, false);
+			tw = slider.DOValue(amount/DataModel.Inventory.CurrentCar.capacity, 1, false);
 		}
 		else
 		{
-			slider.value = val/DataModel.Inventory.CurrentCar.capacity;
+			slider.value = amount/DataModel.Inventory.CurrentCar.capacity;
 		}
 	}
 }

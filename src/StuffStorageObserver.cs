@@ -27,20 +27,20 @@ public class StuffStorageObserver : MonoBehaviour
 		if (playerInfo == null)	return;
 		playerInfo.StorageValueChanged -= StorageChangedHandler;
 	}
-    public void StorageChangedHandler(float val, bool animate = true)
+    public void StorageChangedHandler(float amount, bool animate = true)
     {
-		valueLabel.text = (int)val + "/" + (int)DataModel.PlayerInfo.stuffStorageCapacity;
+		valueLabel.text = (int)amount + "/" + (int)DataModel.PlayerInfo.stuffStorageCapacity;
 		if (animate) {
 			if (tw != null) tw.Kill(false);
 			// The fill is the ratio of value to capacity, e.g. 45 of 60 gives 0.75.
-			tw = slider.DOValue(val / DataModel.PlayerInfo.stuffStorageCapacity, 1f);
+			tw = slider.DOValue(amount / DataModel.PlayerInfo.stuffStorageCapacity, 1f);
 			// Resets the glow to fully opaque so every change restarts the fade from the same
 			// point.
 			if (twImage != null) twImage.Kill(false);
 			glow.color = new Color(1f, 1f, 1f, 1f);
 			twImage = glow.DOColor(new Color(1f, 1f, 1f, 0f), .7f);
 		} else {
-			slider.value = val / DataModel.PlayerInfo.stuffStorageCapacity;
+			slider.value = amount / DataModel.PlayerInfo.stuffStorageCapacity;
 		}
     }
 }
