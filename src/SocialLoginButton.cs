@@ -11,8 +11,7 @@ public class SocialLoginButton : MonoBehaviour {
         {
             return;
         }
-        var logined = SocialPlayer.IsLogined;
-        if (logined)
+        if (SocialPlayer.IsLogined)
         {
             gameObject.SetActive( false );
         }

@@ -12,8 +12,7 @@ public class StuffStorageObserver : MonoBehaviour
 	Tweener twImage;
 
 	void OnEnable() {
-		PlayerInfo playerInfo = DataModel.PlayerInfo;
-		playerInfo.StorageValueChanged += StorageChangedHandler;
+		DataModel.PlayerInfo.StorageValueChanged += StorageChangedHandler;
 		// Sets the bar and label at once, with no tween, so the meter is right as soon as the
 		// panel appears.
 		StorageChangedHandler((int)DataModel.PlayerInfo.StuffStorage, false);
