@@ -76,7 +76,7 @@ public class GamePlayManager : MonoBehaviour {
 
         //Load Beam
 
-        GameObject beams = Instantiate(beamsLight) as GameObject;
+        GameObject beams = Instantiate(beamsLight);
         beams.transform.parent = visuals.lightBeam.transform.parent;
         beams.transform.localScale = Vector3.one;
         beams.transform.localPosition = Vector3.zero;
@@ -86,14 +86,14 @@ public class GamePlayManager : MonoBehaviour {
         // starting value shown.
         if (DataModel.deliveringStuff > 0)
         {
-            GameObject stick = Instantiate(stuffCanvas) as GameObject;
+            GameObject stick = Instantiate(stuffCanvas);
             stick.transform.parent = carLod.transform;
             stick.transform.localScale = Vector3.one;
             stick.transform.localPosition = Vector3.zero;
         }
         else if (DataModel.pickDelivery != null)
         {
-            GameObject stick = Instantiate(stuffCanvas) as GameObject;
+            GameObject stick = Instantiate(stuffCanvas);
             StuffCarObserver observer = stick.GetComponent<StuffCarObserver>();
             observer.StorageChangedHandler(DataModel.pickDelivery.stuffValue, true);
             stick.transform.parent = carLod.transform;
@@ -157,7 +157,7 @@ public class GamePlayManager : MonoBehaviour {
     void LoadCarLOD(CarBuyableItem carItem)
     {
         GameObject carLODPrefab = GarageManager.Instance.GetCarLOD(carItem.id);
-        carLod = Instantiate(carLODPrefab, playerSpawnPoint.position, Quaternion.identity) as GameObject;
+        carLod = Instantiate(carLODPrefab, playerSpawnPoint.position, Quaternion.identity);
         playerControl = carLod.GetComponent<PlayerControl>(); 
     }
 

@@ -40,7 +40,7 @@ public static class MaterialManager
 				old.Add(child);
 			foreach (Transform child in old)
 				Object.Destroy(child.gameObject);
-			Transform disk = (Transform)Object.Instantiate(diskPrefab);
+			Transform disk = Object.Instantiate(diskPrefab);
 			disk.parent = wheel;
 			disk.localPosition = Vector3.zero;
 			disk.localRotation = Quaternion.identity;

@@ -79,8 +79,8 @@ public static class MathX
 		startAngle *= Mathf.Deg2Rad;
 		
 		Vector2 v = Vector2.zero;
-        v.x = Mathf.Sin(angle / (float)count * iteration + startAngle) * radius;
-        v.y = Mathf.Cos(angle / (float)count * iteration + startAngle) * radius;
+        v.x = Mathf.Sin(angle / count * iteration + startAngle) * radius;
+        v.y = Mathf.Cos(angle / count * iteration + startAngle) * radius;
 		return v;
 	}
 

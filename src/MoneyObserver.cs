@@ -33,7 +33,7 @@ public class MoneyObserver : MonoBehaviour {
 			// The previous balance is rebuilt from the delta, e.g. 400 premium after +100 counts
 			// up from 300.
 			int start = newValue - delta;
-			DOTween.To(()=> start, x=> premiumLabel.text = x.ToString(), (int)newValue, 1).SetDelay(0.3f);
+			DOTween.To(()=> start, x=> premiumLabel.text = x.ToString(), newValue, 1).SetDelay(0.3f);
 		}
 		else
 		{
