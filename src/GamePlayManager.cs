@@ -94,8 +94,7 @@ public class GamePlayManager : MonoBehaviour {
         else if (DataModel.pickDelivery != null)
         {
             GameObject stick = Instantiate(stuffCanvas);
-            StuffCarObserver observer = stick.GetComponent<StuffCarObserver>();
-            observer.StorageChangedHandler(DataModel.pickDelivery.stuffValue, true);
+            stick.GetComponent<StuffCarObserver>().StorageChangedHandler(DataModel.pickDelivery.stuffValue, true);
             stick.transform.parent = carLod.transform;
             stick.transform.localScale = Vector3.one;
             stick.transform.localPosition = Vector3.zero;

@@ -21,8 +21,7 @@ public class GarageBackButton : InstanceBehaviour
 	/// Uses the pooled instance, so this acts on the registered button and not on the caller.
 	/// </summary>
 	public static void HideAll(){
-		GarageBackButton btn = InstancePool.Get<GarageBackButton>();
-		btn.HideAllElements();
+		InstancePool.Get<GarageBackButton>().HideAllElements();
 	}
 
 	/// <summary>

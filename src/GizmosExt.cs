@@ -7,8 +7,7 @@ public static class GizmosExt
         var old = Gizmos.matrix;
         // Draws in a rotated frame, then restores the previous matrix, so later gizmos are not
         // affected.
-        var newMatrix = Matrix4x4.TRS(position, rotation, Vector3.one);
-        Gizmos.matrix = newMatrix;
+        Gizmos.matrix = Matrix4x4.TRS(position, rotation, Vector3.one);
         if (!wired)
         {
             Gizmos.DrawCube(Vector3.zero, size);

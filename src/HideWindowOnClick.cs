@@ -12,7 +12,6 @@ public class HideWindowOnClick : MonoBehaviour
     /// </summary>
     public static void Hide(GameObject gameObject)
     {
-        var windowComponent = gameObject.GetComponent<Window> ();
-        windowComponent.Hide ();
+        gameObject.GetComponent<Window> ().Hide ();
     }
 }

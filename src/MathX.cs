@@ -190,8 +190,7 @@ public static class MathX
 		/// </summary>
 		public bool Contains(Vector3 point)
 		{
-			var r = Quaternion.Inverse(rotation);
-			var rotatedVector = r * (point - center);
+			var rotatedVector = Quaternion.Inverse(rotation) * (point - center);
 			
             return rotatedVector.x <= extents.x && rotatedVector.y <= extents.y && rotatedVector.z <= extents.z &&
                rotatedVector.x >= -extents.x && rotatedVector.y >= -extents.y && rotatedVector.z >= -extents.z;

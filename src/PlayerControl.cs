@@ -130,8 +130,7 @@ public class PlayerControl : MonoBehaviourExt {
 	{
 		pursuitAiActivated = true;
 		
-		CopBotAi ai = GetComponent<CopBotAi>();
-		ai.PlayFX();
+		GetComponent<CopBotAi>().PlayFX();
 	}
 
 	void Update() {
@@ -277,13 +276,11 @@ public class PlayerControl : MonoBehaviourExt {
 		return true;
 	}
 	public static bool SendInputBrakes(float brakes) {
-		CarControl cc = instance.control;
-		cc.handbrakeInput = brakes;
+		instance.control.handbrakeInput = brakes;
 		return true;
 	}
 	public static bool SendInputSteer(float steerValue) {
-		CarControl cc = instance.control;
-	    cc.steerInput = steerValue;
+	    instance.control.steerInput = steerValue;
 		return true;
 	}
 	
