@@ -69,9 +69,9 @@ public class GamePlayManager : MonoBehaviour {
 
         LoadCarLOD(buyableItem);
 
-        var RR = carLod.GetComponent<CarResources>();
-        visuals = RR.carVisuals;
-        buyableItem.Preview(RR);
+        var carResources = carLod.GetComponent<CarResources>();
+        visuals = carResources.carVisuals;
+        buyableItem.Preview(carResources);
 		visuals.setupVisuals();
 
         //Load Beam
@@ -86,18 +86,18 @@ public class GamePlayManager : MonoBehaviour {
         // starting value shown.
         if (DataModel.deliveringStuff > 0)
         {
-            GameObject stick = Instantiate(stuffCanvas);
-            stick.transform.parent = carLod.transform;
-            stick.transform.localScale = Vector3.one;
-            stick.transform.localPosition = Vector3.zero;
+            GameObject cargoCanvas = Instantiate(stuffCanvas);
+            cargoCanvas.transform.parent = carLod.transform;
+            cargoCanvas.transform.localScale = Vector3.one;
+            cargoCanvas.transform.localPosition = Vector3.zero;
         }
         else if (DataModel.pickDelivery != null)
         {
-            GameObject stick = Instantiate(stuffCanvas);
-            stick.GetComponent<StuffCarObserver>().StorageChangedHandler(DataModel.pickDelivery.stuffValue, true);
-            stick.transform.parent = carLod.transform;
-            stick.transform.localScale = Vector3.one;
-            stick.transform.localPosition = Vector3.zero;
+            GameObject cargoCanvas = Instantiate(stuffCanvas);
+            cargoCanvas.GetComponent<StuffCarObserver>().StorageChangedHandler(DataModel.pickDelivery.stuffValue, true);
+            cargoCanvas.transform.parent = carLod.transform;
+            cargoCanvas.transform.localScale = Vector3.one;
+            cargoCanvas.transform.localPosition = Vector3.zero;
         }
 
         string clipName = PlaylistController.Instances[0].CurrentPlaylistClip.name.ToLower();
@@ -257,14 +257,14 @@ public class GamePlayManager : MonoBehaviour {
 		}
 	}
 	
-	public void DecHealth(float val)
+	public void DecHealth(float damage)
 	{
 		// Damage is ignored once health is at zero.
 		if (currentRace.Health <= 0)
 			return;
 
 
-		currentRace.Health -= val;
+		currentRace.Health -= damage;
 		
 		// A new hit restarts the blood flash from full so quick hits do not stack tweens.
 		if (bloodTextureTweener != null)
@@ -473,15 +473,15 @@ public class GamePlayManager : MonoBehaviour {
     }
 
 	bool sloMoActive = false;
-	private void ActivateSloMo(bool val)
+	private void ActivateSloMo(bool activate)
 	{
 			// Calls that ask for the state already in place are ignored: slowing while a tween runs,
 			// resuming when no slow motion was asked (timeTweener is held from slowing to resuming).
-			if (val ? sloMoActive : timeTweener == null) return;
+			if (activate ? sloMoActive : timeTweener == null) return;
 			
 			// True in both branches: it marks a tween in progress and is cleared on completion.
 			sloMoActive = true;
-			if (val)
+			if (activate)
 			{
 				_timeScale = 0.6f;
 				// Slow motion starts at 0.6 and eases to a full stop in 1.7 s; TimeScale(1) keeps
@@ -510,8 +510,8 @@ public class GamePlayManager : MonoBehaviour {
         visuals.lightBeam.SetActive(false);
     }
 
-    public void BrakeLights(bool val)
+    public void BrakeLights(bool on)
     {
-        visuals.backFlares.SetActive(val);
+        visuals.backFlares.SetActive(on);
     }
 }

@@ -51,10 +51,10 @@ public class LBVfxSpawnPool : MonoBehaviour
             {
                 // Every effect is made up front and parked inactive under this object; the pool
                 // never grows.
-                var t = Instantiate(item.prefab, Vector3.zero, Quaternion.identity);
-                t.transform.parent = transform;
-                t.gameObject.SetActive(false);
-                pools[n].Add(t);
+                var effect = Instantiate(item.prefab, Vector3.zero, Quaternion.identity);
+                effect.transform.parent = transform;
+                effect.gameObject.SetActive(false);
+                pools[n].Add(effect);
             }
         }
     }

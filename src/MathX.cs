@@ -321,8 +321,8 @@ public static class MathX
                 Gizmos.color = Color.green;
                 var rightPoint = GetForwardPointRight();
                 var leftPoint = GetForwardPointLeft();
-                var center = GetForwardPoint(Vector3.zero);
-                Gizmos.DrawCube(center, Vector3.one);
+                var frontCenter = GetForwardPoint(Vector3.zero);
+                Gizmos.DrawCube(frontCenter, Vector3.one);
                 Gizmos.DrawCube(rightPoint, Vector3.one);
                 Gizmos.DrawCube(leftPoint, Vector3.one);
             }
@@ -338,24 +338,24 @@ public static class MathX
         private bool CheckBack(bool fromRight, Plane plane, Bounds current, Bounds before, out Vector3 collisionPoint, bool debug = false)
         {
 /*Этот метод проверяет, по одной из граней*/
-            var b = fromRight ? before.GetForwardPointLeft() : before.GetForwardPointRight();
-            var c = fromRight ? current.GetForwardPointLeft() : current.GetForwardPointRight();
-            var r = new Ray(b, (c - b));
+            var beforeCorner = fromRight ? before.GetForwardPointLeft() : before.GetForwardPointRight();
+            var currentCorner = fromRight ? current.GetForwardPointLeft() : current.GetForwardPointRight();
+            var ray = new Ray(beforeCorner, (currentCorner - beforeCorner));
 
-            var distance = Vector3.Distance(b, c);
+            var distance = Vector3.Distance(beforeCorner, currentCorner);
             if (debug)
             {
                 Gizmos.color = fromRight ? Color.red : Color.blue;
-                Gizmos.DrawLine(b, c);
+                Gizmos.DrawLine(beforeCorner, currentCorner);
             }
 
-            collisionPoint = b;
+            collisionPoint = beforeCorner;
             float rayDistance;
-            if (!plane.Raycast(r, out rayDistance))
+            if (!plane.Raycast(ray, out rayDistance))
             {
                 return false;
             }
-            collisionPoint = r.GetPoint(rayDistance);
+            collisionPoint = ray.GetPoint(rayDistance);
             var isCollide = rayDistance <= distance;
             if (isCollide && debug)
             {

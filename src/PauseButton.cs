@@ -20,9 +20,9 @@ public class PauseButton : MonoBehaviour {
 	/// <summary>
 	/// Losing focus pauses a race that is not paused already; it never unpauses.
 	/// </summary>
-	private void OnApplicationFocus(bool val)
+	private void OnApplicationFocus(bool hasFocus)
 	{
-		if (!val && DataModel.RaceManager.CurrentRace.Status != RaceState.Paused)
+		if (!hasFocus && DataModel.RaceManager.CurrentRace.Status != RaceState.Paused)
 		{
 			this.Do();
 		}

@@ -89,9 +89,9 @@ public class PlayerControl : MonoBehaviourExt {
 		if(lastIndex != currentIndex) {
 			lastIndex = currentIndex;
 
-			Vector3 point = spline.GetForwardVector(carDistance);
-			HOTween.To(steerTarget_helper, 2f, new TweenParms().Prop("forward", point));
-			HOTween.To(softTrackDirection, 2f, new TweenParms().Prop("forward", point));
+			Vector3 forward = spline.GetForwardVector(carDistance);
+			HOTween.To(steerTarget_helper, 2f, new TweenParms().Prop("forward", forward));
+			HOTween.To(softTrackDirection, 2f, new TweenParms().Prop("forward", forward));
 		}
 	}
 
@@ -192,10 +192,10 @@ public class PlayerControl : MonoBehaviourExt {
 		// helper's forward is put back, since its tween keeps running.
 		if(Constants.Default.controllType == Constants.ControllType.WHEEL) {
 			Vector3 diffVec = lookAtPoint.position - transform.position;
-			Vector3 tmp = steerTarget_helper.forward;
+			Vector3 oldForward = steerTarget_helper.forward;
 			steerTarget_helper.forward = diffVec;
 			delta = steerTarget_helper.eulerAngles.y - transform.eulerAngles.y;
-			steerTarget_helper.forward = tmp;
+			steerTarget_helper.forward = oldForward;
 		}else {
 			delta = camFollow.wantedRotationAngle - transform.eulerAngles.y;
 		}
@@ -218,10 +218,10 @@ public class PlayerControl : MonoBehaviourExt {
 
 			// Camera shake amplitude follows speed from 0.7 to 1.5, mapped to 0 to 0.15, and is
 			// never below zero.
-			float delay = GameSystem.mapRange(0.7f, 1.5f, 0.0f, 0.15f, control.currentSpeed);
+			float shakeAmplitude = GameSystem.mapRange(0.7f, 1.5f, 0.0f, 0.15f, control.currentSpeed);
 
 			if(setAnimationOffset.instance != null) {
-				setAnimationOffset.instance.amplitude = Mathf.Max(0f, delay);
+				setAnimationOffset.instance.amplitude = Mathf.Max(0f, shakeAmplitude);
 			}
 
 			RoadTileLoader tileLoader = InstancePool.Get<RoadTileLoader>();
