@@ -137,8 +137,8 @@ public class UILobbyPick : MonoBehaviour
         var stuffData = Mathf.Clamp(PlayerPrefs.GetFloat(gameObject.name + "_stuffValue", 0), 0, stuffCapacity);
         var cashData = Mathf.Clamp(PlayerPrefs.GetFloat(gameObject.name + "_cashValue", 0), 0, cashCapacity);
 
-        float retailProfitOurStuff = 0;
-        float laboratoryStuffOurCash = 0;
+        float cashChange = 0;
+        float stuffChange = 0;
         
         // The timestamp is stored as DateTime.ToBinary text in OnDestroy; a clock moved backwards
         // gives negative seconds, which the clamps below turn into no progress.
@@ -149,30 +149,30 @@ public class UILobbyPick : MonoBehaviour
 
         if (pickType == PickType.RETAIL)
         {
-            retailProfitOurStuff = (secs * STUFF_RETAIL_PROFIT_HOUR / HOUR);
+            cashChange = (secs * STUFF_RETAIL_PROFIT_HOUR / HOUR);
             // Offline cash is capped by the stuff on hand. With 25 stuff the cap is 25 / 50 * 3000
             // = 1500 cash, about half an hour of selling at the defaults.
-            retailProfitOurStuff = Mathf.Clamp(retailProfitOurStuff, 0, stuffData / STUFF_RETAIL_SPEED_HOUR * STUFF_RETAIL_PROFIT_HOUR);
-            laboratoryStuffOurCash = secs * STUFF_RETAIL_SPEED_HOUR / (HOUR);
+            cashChange = Mathf.Clamp(cashChange, 0, stuffData / STUFF_RETAIL_SPEED_HOUR * STUFF_RETAIL_PROFIT_HOUR);
+            stuffChange = secs * STUFF_RETAIL_SPEED_HOUR / (HOUR);
             // Stuff consumed is capped by the room left for cash, so both sides stop at the same
             // moment. With 600 free cash at the defaults that is 600 / 3000 * 50 = 10 stuff.
-            laboratoryStuffOurCash = -1 * Mathf.Clamp(laboratoryStuffOurCash, 0, (cashCapacity - cashData) / STUFF_RETAIL_PROFIT_HOUR * STUFF_RETAIL_SPEED_HOUR);
+            stuffChange = -1 * Mathf.Clamp(stuffChange, 0, (cashCapacity - cashData) / STUFF_RETAIL_PROFIT_HOUR * STUFF_RETAIL_SPEED_HOUR);
         }
         else if (pickType == PickType.LAB)
         {
-            laboratoryStuffOurCash = secs * STUFF_COOK_SPEED_HOUR / (HOUR);
+            stuffChange = secs * STUFF_COOK_SPEED_HOUR / (HOUR);
             // Stuff made is capped by what the invested cash can buy. With 500 cash the cap is 500
             // * 50 / 1000 = 25 stuff.
-            laboratoryStuffOurCash = Mathf.Clamp(laboratoryStuffOurCash, 0, cashData * (STUFF_COOK_SPEED_HOUR / STUFF_COOK_COST));
-            retailProfitOurStuff = (secs * STUFF_COOK_COST / (HOUR));
+            stuffChange = Mathf.Clamp(stuffChange, 0, cashData * (STUFF_COOK_SPEED_HOUR / STUFF_COOK_COST));
+            cashChange = (secs * STUFF_COOK_COST / (HOUR));
             // Cash spent is capped by the free stuff room converted to cash. With 10 free stuff
             // that is 10 * 1000 / 50 = 200 cash.
-            retailProfitOurStuff = -1 * Mathf.Clamp(retailProfitOurStuff, 0, (stuffCapacity - stuffData) * (STUFF_COOK_COST / STUFF_COOK_SPEED_HOUR));
+            cashChange = -1 * Mathf.Clamp(cashChange, 0, (stuffCapacity - stuffData) * (STUFF_COOK_COST / STUFF_COOK_SPEED_HOUR));
         }
 
-        SetPickStuff(stuffData + laboratoryStuffOurCash);
+        SetPickStuff(stuffData + stuffChange);
         // The cast to int drops the fraction of offline cash on every reload.
-        SetPickCash((int)(cashData + retailProfitOurStuff));
+        SetPickCash((int)(cashData + cashChange));
     }
 
     // Saved on disable too, so enabling again replays the time from there and keeps what was
