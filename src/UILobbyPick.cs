@@ -318,29 +318,27 @@ public class UILobbyPick : MonoBehaviour
             // animation is not overwritten.
             if (cashSliderTw == null || !cashSliderTw.IsPlaying())
             {
-                cashSlider.value = (float) cash / (float) cashCapacity;
+                cashSlider.value = cash / cashCapacity;
             }
         }
         else
         {
-            cashExtSlider.value = (float) cash / (float) cashCapacity;
+            cashExtSlider.value = cash / cashCapacity;
         }
 
         //stuff
         if (stuffText.IsActive())
         {
-            int pStuffInt = Mathf.RoundToInt(stuff);
-            stuffText.text = pStuffInt.ToString();
+            stuffText.text = Mathf.RoundToInt(stuff).ToString();
         }
 
-        var slider = (float) stuff / (float) stuffCapacity;
+        var stuffFill = stuff / stuffCapacity;
         if (stuffCapacityText.IsActive())
         {
-            int pStuffInt = Mathf.RoundToInt(stuff);
-            stuffCapacityText.text = pStuffInt + " / " + stuffCapacity;
+            stuffCapacityText.text = Mathf.RoundToInt(stuff) + " / " + stuffCapacity;
             if (stuffSliderTw == null || !stuffSliderTw.IsPlaying())
             {
-                stuffSlider.value = slider;
+                stuffSlider.value = stuffFill;
             }
         }
         else
@@ -354,7 +352,7 @@ public class UILobbyPick : MonoBehaviour
                 stuffExtSlider.gameObject.SetActive(false);
             }
 
-            stuffExtSlider.value = slider;
+            stuffExtSlider.value = stuffFill;
         }
 
         
@@ -363,12 +361,12 @@ public class UILobbyPick : MonoBehaviour
     private Tweener cashSliderTw, stuffSliderTw;
     public void CashSliderAnimate()
     {
-        cashSliderTw = cashSlider.DOValue((float) cash / (float) cashCapacity, 1f);
+        cashSliderTw = cashSlider.DOValue(cash / cashCapacity, 1f);
     }
 
     public void StuffSliderAnimate()
     {
-        stuffSliderTw = stuffSlider.DOValue((float) stuff / (float) stuffCapacity, 1f);
+        stuffSliderTw = stuffSlider.DOValue(stuff / stuffCapacity, 1f);
     }
     
     public void CalcProcess()
