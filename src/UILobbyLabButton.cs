@@ -40,11 +40,11 @@ public class UILobbyLabButton : MonoBehaviour {
 			return;
 		}
 		// Loads at most the current car's capacity; the rest stays in the lab.
-		int val = Mathf.Min (DataModel.Inventory.CurrentCar.capacity, Mathf.RoundToInt( pick.stuff));
-		TwoButtonWindow.Show(Localization.Get ("CarStuffOnroadKey"), Localization.Format ("GettingStuffKey",val.ToString()), "Start!", Localization.Get("CloseKey"),
+		int amount = Mathf.Min (DataModel.Inventory.CurrentCar.capacity, Mathf.RoundToInt( pick.stuff));
+		TwoButtonWindow.Show(Localization.Get ("CarStuffOnroadKey"), Localization.Format ("GettingStuffKey",amount.ToString()), "Start!", Localization.Get("CloseKey"),
 		() => {
 			// Goods leave the lab only after the player confirms, right before the race starts.
-			withdrawStuffFromPick(val);
+			withdrawStuffFromPick(amount);
 			raceButton.StartRace();
 		},
 		() => {
@@ -52,9 +52,9 @@ public class UILobbyLabButton : MonoBehaviour {
 		});
 	}
 
-	private void withdrawStuffFromPick(int val) {
-		DataModel.deliveringStuff = val;
-		pick.AddPickStuff (-val, true);
+	private void withdrawStuffFromPick(int amount) {
+		DataModel.deliveringStuff = amount;
+		pick.AddPickStuff (-amount, true);
 		if (PlayerPrefs.GetInt("Analytics_PickUp_"+pick.name,0)<=0) {
 			WellalorAnalytics.Report("Lobby", new System.Collections.Hashtable{{"First PickUP", pick.name}});
 			PlayerPrefs.SetInt("Analytics_PickUp_"+pick.name, 10);

@@ -64,12 +64,12 @@ public class UILobbyRetailButton : MonoBehaviour
     /// Takes the stuff out of storage now, and the manager adds it to the site when the lobby
     /// starts again.
     /// </summary>
-    private void withdrawStuffFromStorage(int val)
+    private void withdrawStuffFromStorage(int amount)
     {
         int pickIndex = InstancePool.Get<UILobbyPickManager>().getPickIndex(pick);
-        DataModel.pickDelivery = new DataModel.PickDeliveryStuff(pickIndex, (int)val);
+        DataModel.pickDelivery = new DataModel.PickDeliveryStuff(pickIndex, amount);
 
-        DataModel.PlayerInfo.StuffStorage -= (int)val;
+        DataModel.PlayerInfo.StuffStorage -= amount;
 
 
         if (PlayerPrefs.GetInt("Analytics_Deliver_" + pick.name, 0) <= 0)
