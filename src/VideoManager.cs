@@ -91,11 +91,11 @@ public class VideoManager : MonoBehaviour
 
 	void RemoteConfigLoadData()
 	{
-        PlatformConfiguration s = Configurator.Instance.PlatformConfiguration;
-        s.unityAdsID = WellalorConfig.Get(WellalorConfig.GetUniqueKey("unity"), s.unityAdsID);
-        s.appodealKey = WellalorConfig.Get(WellalorConfig.GetUniqueKey("appodeal"), s.appodealKey);
-        s.admobVideoKey = WellalorConfig.Get(WellalorConfig.GetUniqueKey("admobVideo"), s.admobVideoKey);
-        unityAdsKey = s.unityAdsID;
+        PlatformConfiguration config = Configurator.Instance.PlatformConfiguration;
+        config.unityAdsID = WellalorConfig.Get(WellalorConfig.GetUniqueKey("unity"), config.unityAdsID);
+        config.appodealKey = WellalorConfig.Get(WellalorConfig.GetUniqueKey("appodeal"), config.appodealKey);
+        config.admobVideoKey = WellalorConfig.Get(WellalorConfig.GetUniqueKey("admobVideo"), config.admobVideoKey);
+        unityAdsKey = config.unityAdsID;
     }
 
     private void OnApplicationQuit()

@@ -18,7 +18,7 @@ public class VynilBuyableItemView : BuyableItemView
         // The texture loads from Resources by textureName under this folder. A missing or
         // non-texture asset gives null.
         string path = "Garage/Vynil/Textures/" + this.buyableItem.textureName;
-        Texture2D mat = Resources.Load(path) as Texture2D;
-        MaterialManager.ChangeVynil(car, mat);
+        Texture2D texture = Resources.Load(path) as Texture2D;
+        MaterialManager.ChangeVynil(car, texture);
     }
 }

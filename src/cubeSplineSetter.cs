@@ -35,7 +35,7 @@ public class cubeSplineSetter : MonoBehaviour {
 		// The forward dot gives the spline position; the right dot tells which side the camera is
 		// on.
 		float flareModDot = Vector3.Dot(flareDir, Camera.main.transform.forward);
-		float flareModDot2 = Vector3.Dot(flareDir, Camera.main.transform.right);
+		float flareSideDot = Vector3.Dot(flareDir, Camera.main.transform.right);
 		
 		// A dot of flareStart maps to offset 0 and flareEnd to the full spline length; with the
 		// defaults 0.7 and 0.3, a dot of 0.5 lands halfway.
@@ -64,7 +64,7 @@ public class cubeSplineSetter : MonoBehaviour {
 			}
 			
 			// Hides a front-only flare while the camera is on the back side.
-			if(backSide == false && flareModDot2 < 0) {
+			if(backSide == false && flareSideDot < 0) {
 				flare.brightness = 0;
 			}
 		}
@@ -85,7 +85,7 @@ public class cubeSplineSetter : MonoBehaviour {
 				}
 			}
 			
-			if(frontSide == false && flareModDot2 > 0) {
+			if(frontSide == false && flareSideDot > 0) {
 				flare.brightness = 0;
 			}
 		}

@@ -33,7 +33,7 @@ public class guiEffectsManager : MonoBehaviour
                 
                 provider.effect.Play();
 
-                string localized = "NEARMISS! ";
+                string text = "NEARMISS! ";
 
                 string colour = "<#ffffff>";
 				// Colours go from pale yellow to red as the combo grows; a combo of 1 stays white.
@@ -65,14 +65,14 @@ public class guiEffectsManager : MonoBehaviour
 				{
 					colour = "<#ff0000>";
 				}
-                localized += colour + "x" + comboValue  +"</color>";
-				provider.label.text = localized;
+                text += colour + "x" + comboValue  +"</color>";
+				provider.label.text = text;
 				// Only the first free label is used for each call.
 				break;
 			}
 		}
 	}
-	public void ShowCash( Race race, int val )
+	public void ShowCash( Race race, int money )
 	{
 		foreach(LabelProvider provider in CoinsLabels)
 		{
@@ -84,7 +84,7 @@ public class guiEffectsManager : MonoBehaviour
 				
 				provider.effect.Play();
 
-                provider.label.text = "+" + val;
+                provider.label.text = "+" + money;
 				
 				break;
 			}

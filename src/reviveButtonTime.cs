@@ -44,15 +44,15 @@ public class reviveButtonTime : MonoBehaviour {
 			});
 		}else
 		{
-			ReviveStatus r = GamePlayManager.instance.ReviveCar(reason);
-			if(r == ReviveStatus.NoGold)
+			ReviveStatus status = GamePlayManager.instance.ReviveCar(reason);
+			if(status == ReviveStatus.NoGold)
 			{
 				if(tw != null) {
 					tw.Play();
 				}
 				Windows.Show (WindowType.NotEnoughMoney);
 			} else 
-			if(r == ReviveStatus.OK)
+			if(status == ReviveStatus.OK)
 			{
 				if(tw != null) {
 					tw.Kill();
