@@ -51,8 +51,7 @@ public class cubeSplineSetter : MonoBehaviour {
 			if(fadeStart < flareStart) {
 				if(flareModDot > fadeStart) {
 					float fadeVal = GameSystem.mapRange(flareStart, fadeStart, 0, 1.0f, flareModDot);
-					float totalVar = Mathf.Clamp01(Mathf.Abs(flareStart - fadeStart) + fadeVal);
-					flare.brightness = totalVar;
+					flare.brightness = Mathf.Clamp01(Mathf.Abs(flareStart - fadeStart) + fadeVal);
 				}
 			}
 			
@@ -73,8 +72,7 @@ public class cubeSplineSetter : MonoBehaviour {
 			if(fadeStart > flareStart) {
 				if(flareModDot < fadeStart) {
 					float fadeVal = GameSystem.mapRange(fadeStart, flareStart, 1.0f, 0, flareModDot);
-					float totalVar = Mathf.Clamp01(Mathf.Abs(fadeStart - flareStart) + fadeVal);
-					flare.brightness = totalVar;
+					flare.brightness = Mathf.Clamp01(Mathf.Abs(fadeStart - flareStart) + fadeVal);
 				}
 			}
 			
