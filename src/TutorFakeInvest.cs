@@ -48,7 +48,7 @@ public class TutorFakeInvest : MonoBehaviour
         DOTween.To(() => start, x => txtLabelCashValues.text = x.ToString() + "/" + max.ToString(), amount, time).SetDelay(0.1f);
         // The slider fill is amount/max, for example 250/1000 gives 0.25. DoBack runs only once
         // this fill finishes.
-        dataSlider.DOValue((float)amount / (float)max, time).OnComplete(DoBack);
+        dataSlider.DOValue((float)amount / max, time).OnComplete(DoBack);
         
     }
 
@@ -61,7 +61,7 @@ public class TutorFakeInvest : MonoBehaviour
         DOTween.To(() => start, x => txtLabelCashStuff.text = x.ToString() + "/" + stuffMax.ToString(), stuffAmount, time).SetDelay(1.5f);
         // The slider is delayed by the same 1.5 seconds, so DoBackRetail fires 1.5 + time seconds
         // after the call.
-        stuffSlider.DOValue((float)stuffAmount / (float)stuffMax, time).SetDelay(1.5f).OnComplete(DoBackRetail);
+        stuffSlider.DOValue((float)stuffAmount / stuffMax, time).SetDelay(1.5f).OnComplete(DoBackRetail);
     }
 
     public void DoBack()
@@ -72,7 +72,7 @@ public class TutorFakeInvest : MonoBehaviour
         dataSlider.DOValue(0, backTime).SetDelay(delay);
         DOTween.To(() => start, x => txtLabelStuff.text = x.ToString(), stuffAmount, backTime).SetDelay(delay);
         DOTween.To(() => start, x => txtLabelCashStuff.text = x.ToString() + "/" + stuffMax.ToString(), stuffAmount, backTime).SetDelay(delay);
-        stuffSlider.DOValue((float)stuffAmount / (float)stuffMax, backTime).SetDelay(delay);
+        stuffSlider.DOValue((float)stuffAmount / stuffMax, backTime).SetDelay(delay);
     }
 
     public void DoBackRetail()

@@ -27,7 +27,7 @@ public class UI_BuyableItemsManager : MonoBehaviour
 			BuyableItem item = view.BuyableItem;
 			if (item.itemType != type || (type != BuyableItemType.Car && car != null && !item.CanBeUsed(car.id)))
 				continue;
-			UI_BuyableItem button = (UI_BuyableItem)Instantiate(buttonPrefab);
+			UI_BuyableItem button = Instantiate(buttonPrefab);
 			button.transform.SetParent(content, false);
 			button.panel = panel;
 			button.Init(view);

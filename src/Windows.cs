@@ -12,7 +12,7 @@ namespace WellalorBOSS
 		public static Window Show(WindowType type)
 		{
 			var prefab = Resources.Load("Windows/" + type) as GameObject;
-			var go = Object.Instantiate(prefab) as GameObject;
+			var go = Object.Instantiate(prefab);
 			go.SetActive(true);
 			var window = go.GetComponent<Window>();
 			stack.Add(window);
