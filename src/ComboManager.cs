@@ -52,27 +52,27 @@ public class ComboManager
 		// Breaking an empty combo raises no event and returns 0.
 		if(nearMissComboLevel > 0)
 		{
-			int val = nearMissComboLevel;
+			int level = nearMissComboLevel;
 			if(OnNMComboBreak != null)
 			{
-				OnNMComboBreak(val);
+				OnNMComboBreak(level);
 			}
 			// Cleared after listeners run so they still see the level that was lost.
 			nearMissComboLevel = 0;
-			return val;
+			return level;
 		}
 		return 0;
 	}
 	
 #region multipliers
 	
-	void RegisterNearMissCombos( int val )
+	void RegisterNearMissCombos( int level )
 	{
 		if (OnNMComboAppear != null)
 		{
-			OnNMComboAppear(val);
+			OnNMComboAppear(level);
 		}
-		DataModel.RaceManager.CurrentRace.RegisterNearMiss(val);
+		DataModel.RaceManager.CurrentRace.RegisterNearMiss(level);
 	}
 	
 #endregion

@@ -17,7 +17,7 @@ public class ComboVisual : MonoBehaviour
 
 	public CanvasGroup canvas;
 	
-	float val;
+	float fill;
 	
 	bool combo = false;
 	
@@ -38,7 +38,7 @@ public class ComboVisual : MonoBehaviour
     public void SetCombo(int power)
     {
         combo = true;
-        val = 1f;
+        fill = 1f;
         // Integer division: power below 10 adds nothing, so 5 stays 5 for combos 1 to 9 and
         // doubles from 10.
         _speed = speed*(1+ power/10);
@@ -50,7 +50,7 @@ public class ComboVisual : MonoBehaviour
 
 	public void BreakCombo(int power)
 	{
-		val = 0;
+		fill = 0;
 		combo = false;
 		canvas.alpha = 0f;
 	}
@@ -59,10 +59,10 @@ public class ComboVisual : MonoBehaviour
 	{
 		// The bar drains at _speed per second from 1, so at speed 5 a combo lasts about 0.2 s
 		// unless refreshed.
-		if(val > 0)
+		if(fill > 0)
 		{
-			val -= _speed * Time.deltaTime;
-			slider.value = val;
+			fill -= _speed * Time.deltaTime;
+			slider.value = fill;
 		}
 		else if(combo)
 		{
@@ -71,13 +71,13 @@ public class ComboVisual : MonoBehaviour
 		}
 	}
 
-	public void OnCombo( int val )
+	public void OnCombo( int level )
 	{
-		SetCombo(val);
+		SetCombo(level);
 	}
-    public void OnBreak(int val)
+    public void OnBreak(int level)
 	{
-		BreakCombo(val);
+		BreakCombo(level);
 	}
 
 	void OnRaceComplete( Race race )
