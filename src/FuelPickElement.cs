@@ -17,9 +17,9 @@ public class FuelPickElement : MonoBehaviour
 	/// Values are clamped to 0..2: 0 shows the empty image, 1 the full colour, 2 the overfull
 	/// colour.
 	/// </summary>
-	public void SetState(int val){
+	public void SetState(int state){
 
-		capacity = Mathf.Clamp(val, 0, 2);
+		capacity = Mathf.Clamp(state, 0, 2);
 
 		if(capacity<1){
 			imgFull.gameObject.GetComponent<CanvasGroup>().alpha = 0;
@@ -43,10 +43,10 @@ public class FuelPickElement : MonoBehaviour
 		appearScale.PlayBack();
 		appearAlpha.PlayBack();
 	}
-	public void AppearPick(float delta = 0){
+	public void AppearPick(float delay = 0){
 		imgEmpty.enabled = false;
 		imgFull.enabled = true;
-		appearScale.PlayTo(delta);
-		appearAlpha.Play(delta);
+		appearScale.PlayTo(delay);
+		appearAlpha.Play(delay);
 	}
 }
