@@ -97,7 +97,7 @@ public class CarCollide : MonoBehaviour
 		}
 		// Squared relative speed: 20 units/s gives 400, which becomes an emission rate of 400 / 30
 		// ≈ 13.
-		float magnitude = collision.relativeVelocity.sqrMagnitude;
+		float relativeSpeedSqr = collision.relativeVelocity.sqrMagnitude;
 		if (collision.gameObject.layer == this.roadlayer)
 		{
 			// Upward velocity and all spin are removed while touching the border so the wall
@@ -132,8 +132,7 @@ public class CarCollide : MonoBehaviour
 						this.carvisual.sparksStayEffect.transform.position = contactPoint.point;
 						// Capped at 100 particles per second, which a squared speed of 3000
 						// reaches.
-						float value = Mathf.Min(magnitude / 30f, 100f);
-						this.carvisual.sparksStayEffect.emissionRate = value;
+						this.carvisual.sparksStayEffect.emissionRate = Mathf.Min(relativeSpeedSqr / 30f, 100f);
 					}
 				}
 			}
