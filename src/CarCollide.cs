@@ -164,7 +164,7 @@ public class CarCollide : MonoBehaviour
 			// Hit sound plays only above 2 units/s (squared 4).
 			if (this.rigidbody.velocity.sqrMagnitude > 4f)
 			{
-				MasterAudio.PlaySoundAndForget("Hit", 1f, new float?(Time.timeScale), 0f, null);
+				MasterAudio.PlaySoundAndForget("Hit", 1f, Time.timeScale, 0f, null);
 			}
 			if (this.isAiCop)
 			{
@@ -235,11 +235,11 @@ public class CarCollide : MonoBehaviour
 		}
 		else if (collision.gameObject.layer == this.propslayer)
 		{
-			MasterAudio.PlaySoundAndForget("road_conus_hit_01", 1f, new float?(Time.timeScale), 0f, null);
+			MasterAudio.PlaySoundAndForget("road_conus_hit_01", 1f, Time.timeScale, 0f, null);
 		}
 		else if (this.isAiCop && collision.gameObject.layer == this.player_layer)
 		{
-			MasterAudio.PlaySoundAndForget("Hit", 1f, new float?(Time.timeScale), 0f, null);
+			MasterAudio.PlaySoundAndForget("Hit", 1f, Time.timeScale, 0f, null);
 			Debug.Log("impactMagnitudeSqr " + impactMagnitudeSqr);
 			this.carvisual.sparksEffect.transform.position = collision.contacts[0].point;
 			this.carvisual.sparksEffect.Play();
@@ -256,7 +256,7 @@ public class CarCollide : MonoBehaviour
     {
         if (other.gameObject.layer == this.crashlayer)
         {
-            MasterAudio.PlaySoundAndForget("wood_road_blocker_crash_01", 1f, new float?(Time.timeScale), 0f, null);
+            MasterAudio.PlaySoundAndForget("wood_road_blocker_crash_01", 1f, Time.timeScale, 0f, null);
         }
     }
 
