@@ -82,7 +82,7 @@ public class CarBuyableItem : BuyableItem, ICloneable
                 this.CountHealthBonus();
             }
             // A vinyl with healthBonus 1.2 on base health 100 gives 120.
-            return this.healthBonus * (float)this.baseCarHealth;
+            return this.healthBonus * this.baseCarHealth;
         }
     }
 
@@ -119,7 +119,7 @@ public class CarBuyableItem : BuyableItem, ICloneable
                 this.CountFuel();
             }
             // A disk with fuelBonus 1.1 on base fuel 100 gives 110.
-            return this.fuelBonus * (float)this.baseCarFuel;
+            return this.fuelBonus * this.baseCarFuel;
         }
     }
 

@@ -39,7 +39,7 @@ public class CarShopEventLauncher : MonoBehaviour {
 		// Maps power to a list index in steps of 17 above 122, e.g. power 156 gives (34 / 17) + 1
 		// = 3.
 		int power = CarShopEventLauncher.power - 122;
-		int index = (int)(power / 17) + 1;
+		int index = (power / 17) + 1;
 		UI_BuyableItemsManager.index = index;
 		carsButton.onClick.Invoke();
 		// Waits a second so the opened list can build its buttons before centering.
