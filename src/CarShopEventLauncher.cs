@@ -38,8 +38,8 @@ public class CarShopEventLauncher : MonoBehaviour {
 	IEnumerator SwitchToCar (){
 		// Maps power to a list index in steps of 17 above 122, e.g. power 156 gives (34 / 17) + 1
 		// = 3.
-		int power = CarShopEventLauncher.power - 122;
-		int index = (power / 17) + 1;
+		int extraPower = CarShopEventLauncher.power - 122;
+		int index = (extraPower / 17) + 1;
 		UI_BuyableItemsManager.index = index;
 		carsButton.onClick.Invoke();
 		// Waits a second so the opened list can build its buttons before centering.
