@@ -55,12 +55,12 @@ public class AdmobVideoAds : IVideoAds
     /// </summary>
     public bool CanShowVideo()
     {
-        bool value = rewardBasedVideo.IsLoaded();
-        if (!value)
+        bool loaded = rewardBasedVideo.IsLoaded();
+        if (!loaded)
         {
             LoadRequest();
         }
-        return value;
+        return loaded;
     }
 
     public bool CanShowRewarded()

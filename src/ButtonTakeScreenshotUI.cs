@@ -13,8 +13,8 @@ public class ButtonTakeScreenshotUI: MonoBehaviour
 		InstancePool.Get<SaveScreenshot>().TakeScreenshot(delegate ( Texture texture) {
 			Window w = Windows.Show(WindowType.ScreenshotShareWindow);
 			SaveScreenshotUI ss = w.GetComponent<SaveScreenshotUI>();
-			float div = (float)texture.width / (float)texture.height;
-			ss.image.GetComponent<RectTransform>().sizeDelta = new Vector2(ss.image.GetComponent<RectTransform>().sizeDelta.x*div, ss.image.GetComponent<RectTransform>().sizeDelta.y);
+			float aspect = (float)texture.width / (float)texture.height;
+			ss.image.GetComponent<RectTransform>().sizeDelta = new Vector2(ss.image.GetComponent<RectTransform>().sizeDelta.x*aspect, ss.image.GetComponent<RectTransform>().sizeDelta.y);
 			ss.image.texture = texture;
 		});
 	}

@@ -49,12 +49,12 @@ public class CarBuyableItemView : BuyableItemView
     public void Revert(BuyableItemType itemType, string itemId = "")
     {
         List<string> slots = this.car.Slots;
-        string text = slots[(int)itemType];
-        if (text == itemId)
+        string idInSlot = slots[(int)itemType];
+        if (idInSlot == itemId)
         {
             return;
         }
-        BuyableItemView item = GarageManager.Instance.GetItem(text);
+        BuyableItemView item = GarageManager.Instance.GetItem(idInSlot);
         if (item == null)
         {
             return;
