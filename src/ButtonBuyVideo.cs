@@ -15,8 +15,7 @@ public class ButtonBuyVideo : MonoBehaviour
             {
                 return;
             }
-            PlayerInfo playerInfo = DataModel.PlayerInfo;
-            playerInfo.Gold += 1500;
+            DataModel.PlayerInfo.Gold += 1500;
         });
     }
 }

@@ -38,8 +38,7 @@ public class CarBuyableItemView : BuyableItemView
     public void Apply(BuyableItem item)
     {
         // Writes straight into the car's slot list at the index of the item's type.
-        List<string> slots = this.car.Slots;
-        slots[(int)item.itemType] = item.id;
+        this.car.Slots[(int)item.itemType] = item.id;
     }
 
     /// <summary>

@@ -51,8 +51,7 @@ public class CarCollideJoint : MonoBehaviour
         }
         if (other != null && mobCar != null)
         {
-            Vector3 velocity = mobCar.transform.forward * mobCar.m_speed;
-            base.rigidbody.velocity = velocity;
+            base.rigidbody.velocity = mobCar.transform.forward * mobCar.m_speed;
         }
         if (mobCar != null)
         {

@@ -83,7 +83,7 @@ public class CopBotAi : MonoBehaviourExt {
 		lightsFX.SetActive(true);
 		
 		MasterAudio.PlaySoundAndForget("police_radio", 1, Time.timeScale);
-		PlaySoundResult result = MasterAudio.PlaySound("police_siren");
+		MasterAudio.PlaySound("police_siren");
 	}
 
 	public void Init() {

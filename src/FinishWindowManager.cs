@@ -60,8 +60,7 @@ public class FinishWindowManager : MonoBehaviour
 			var missionData = StartRaceButton.missionData;
 			wnd.passedGO.SetActive(true);
 			var missionPrize = missionData.Prize;
-			var playerInfo = DataModel.PlayerInfo;
-			playerInfo.Gold += missionPrize;
+			DataModel.PlayerInfo.Gold += missionPrize;
 			wnd.missionMoney.text = missionPrize.ToString();
 			var race = DataModel.RaceManager.CurrentRace;
 			// Records the elapsed race time on the mission data.
@@ -164,8 +163,7 @@ public class FinishWindowManager : MonoBehaviour
 
 		Debug.Log("race.Gold x2 " + race.Gold);
 
-		var playerInfo = DataModel.PlayerInfo;
-		playerInfo.Gold += extraMoney;
+		DataModel.PlayerInfo.Gold += extraMoney;
 
 		int from = (int)extraMoney;
 		
