@@ -108,7 +108,7 @@ public class FinishWindowManager : MonoBehaviour
 		// Shows the car's share of base gold, e.g. 1000 gold at 15% displays 150.
 		this.carBonusGold.text = ((int)race.pureGold * (race.carBonus / 100f)).ToString();
 		// Cop money is kills times the configured rate, 250 by default, e.g. 3 kills show 750.
-		this.copCountMoney.text = ((int)(race.copKills * WellalorConfig.Get<int>("copKillMoney", 250))).ToString();
+		this.copCountMoney.text = (race.copKills * WellalorConfig.Get<int>("copKillMoney", 250)).ToString();
 
 		// With a booster the extra amount equals the base gold, matching a doubling.
 		if (race.GoldBonus > 1)
