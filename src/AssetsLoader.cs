@@ -6,7 +6,7 @@ public static class AssetsLoader
 	public static CarResources LoadGarageCar(string id)
 	{
 		GameObject prefab = Resources.Load("Cars/" + id) as GameObject;
-		GameObject car = (GameObject)Object.Instantiate(prefab);
+		GameObject car = Object.Instantiate(prefab);
 		return car.GetComponent<CarResources>();
 	}
 }
