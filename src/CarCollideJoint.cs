@@ -33,7 +33,7 @@ public class CarCollideJoint : MonoBehaviour
 
     private void DetachFromJoint(GameObject other = null)
     {
-        HingeJoint joint = base.GetComponent<HingeJoint>();
+        HingeJoint joint = GetComponent<HingeJoint>();
         // With no joint left the object is already free, so later hits do nothing.
         if (joint == null)
         {
@@ -43,7 +43,7 @@ public class CarCollideJoint : MonoBehaviour
         // give way before then.
         joint.breakForce = 0f;
         UnityEngine.Object.Destroy(joint);
-        MobCar mobCar = base.GetComponent<MobCar>();
+        MobCar mobCar = GetComponent<MobCar>();
         if (mobCar != null && mobCar.target != null)
         {
             UnityEngine.Object.Destroy(mobCar.target.gameObject);
@@ -51,7 +51,7 @@ public class CarCollideJoint : MonoBehaviour
         }
         if (other != null && mobCar != null)
         {
-            base.rigidbody.velocity = mobCar.transform.forward * mobCar.m_speed;
+            rigidbody.velocity = mobCar.transform.forward * mobCar.m_speed;
         }
         if (mobCar != null)
         {

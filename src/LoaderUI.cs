@@ -14,7 +14,7 @@ public class LoaderUI : MonoBehaviour
     /// </summary>
     private void Awake()
 	{
-		graphics = base.gameObject.GetComponent<Image>();
+		graphics = gameObject.GetComponent<Image>();
 		// Starts false because CircleOn flips it before the first tween.
 		graphics.fillClockwise = false;
 
@@ -35,6 +35,6 @@ public class LoaderUI : MonoBehaviour
 
     private void Update()
 	{
-		base.transform.Rotate(this.rotationAxis * Time.deltaTime);
+		transform.Rotate(this.rotationAxis * Time.deltaTime);
 	}
 }

@@ -31,7 +31,7 @@ public class pedalPress : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         if (this.graphics == null)
         {
             // Falls back to the parent's Image for the pressed tint.
-            this.graphics = base.transform.parent.GetComponent<Image>();
+            this.graphics = transform.parent.GetComponent<Image>();
         }
     }
 
